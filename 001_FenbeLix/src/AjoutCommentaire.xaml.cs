@@ -1,0 +1,85 @@
+using System;
+using Xamarin.Forms;
+using Plugin.Media;
+using Newtonsoft.Json;
+using FFImageLoading.Transformations;
+
+namespace FenbeLix
+{
+    public partial class AjoutCommentaire : ContentPage
+    {
+        private POI poi;
+
+        public AjoutCommentaire()
+        {
+            InitializeComponent();
+
+        }
+
+        /// <summary>
+        /// Chains to the parameterless constructor so InitializeComponent runs and the editor
+        /// exists before poi is set.
+        /// </summary>
+        public AjoutCommentaire(POI p) : this()
+        {
+            poi = p;
+        }
+
+        private async void OnCloseButtonClicked(object sender, EventArgs args)
+        {
+            await Navigation.PopModalAsync();
+        }
+
+        private async void Ajout_Clicked(object sender, EventArgs e)
+        {
+            string message = Verif();
+
+            if (!string.IsNullOrEmpty(message))
+            {
+                await DisplayAlert("FenbeLix", message, "OK");
+                return;
+            }
+
+            // The user's id and the spot reference are sent as strings; the text is not trimmed,
+            // so whitespace-only input passes.
+            ADD_COMMENTAIRE a = new ADD_COMMENTAIRE()
+            {
+                id = Settings.PseudoID.ToString(),
+                spot = poi.reference.ToString(),
+                texte = commentaire.Text
+            };
+
+            string json = JsonConvert.SerializeObject(a);
+
+            await HttpUtils.PostString("https://www.service-host.example/ws-3.5/add-commentaire.ashx", json);
+
+            // The post's result is not checked; success is judged only by whether the spot record
+            // reloads, so a failed post still shows the success alert.
+            HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format("https://www.service-host.example/ws-3.5/fiche-spot.ashx?id={0}", poi.reference), "Chargement en cours...");
+
+            if (!response.result)
+            {
+                await DisplayAlert("Erreur lors de l'ajout d'un commentaire", response.message, "OK");
+                return;
+            }
+            else
+            {
+                await DisplayAlert("Ajout d'un commentaire", "Le commentaire a été ajouté. Il sera visible lors de la mise à jour de la fiche.", "OK");
+
+                await Navigation.PopModalAsync();
+            }
+        }
+
+        private string Verif()
+        { 
+
+            // Returns empty when valid; the caller treats any non-empty string as the alert text.
+            if (string.IsNullOrEmpty(commentaire.Text))
+            {
+                return "Le commentaire n'est pas renseigné";
+            }
+
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using FenbeLix.Views.Popups;
+using Newtonsoft.Json;
+using System;
+using Xamarin.Forms;
+
+namespace FenbeLix
+{
+    public partial class FichePublicUtilisateurPage : ContentPage
+    {
+        string pseudo;
+        public FichePublicUtilisateurPage()
+        {
+            InitializeComponent();
+            // Hidden until data arrives; the XAML binds IsVisible to IsMe, so once BindingContext
+            // is set the binding decides visibility instead.
+            badge.IsVisible = false;
+        }
+        public FichePublicUtilisateurPage(string pseudo) : this()
+        {
+            this.pseudo = pseudo;
+        }
+
+        /// <summary>
+        /// The flag value is ignored; any call shows the signed-in user's own profile via
+        /// Settings.Pseudo.
+        /// </summary>
+        public FichePublicUtilisateurPage(bool my) : this()
+        {
+            pseudo = Settings.Pseudo;
+        }
+
+        protected async override void OnAppearing()
+        {
+            // Runs on every appearance, so returning to the page reloads the profile.
+            var result = await Utils.HttpUtils.LoadString(string.Format("https://api.example/ws-3.5/fiche-membre.ashx?id={0}", pseudo), "Chargement en cours...");
+            if (!result.result)
+            {
+                await Dialog.ShowMessage("Erreur sur la fiche du télé-pilote.", result.message, "OK");
+                // On failure BindingContext stays unset and the page keeps its empty layout.
+                return;
+            }
+
+            var membreDto = JsonConvert.DeserializeObject<MEMBRE>(result.message);
+            BindingContext = membreDto;
+            // Reseau gets the member directly, not through binding.
+            reseau.Membre = membreDto;
+            base.OnAppearing();
+        }
+    }
+}

@@ -1,0 +1,168 @@
+namespace FenbeLix
+{
+    using AiForms.Dialogs;
+    using AiForms.Dialogs.Abstractions;
+    using System;
+    using System.Net;
+    using System.Net.Http;
+    using System.Net.Http.Headers;
+    using System.Text;
+    using System.Threading.Tasks;
+    using Xamarin.Essentials;
+
+    /// <summary>
+    /// Classe d'appel de Http
+    /// </summary>
+    public class HttpUtils
+    {
+
+        /// <summary>
+        /// Client pour appel REST
+        /// Les appels sont couverts par une roue progression
+        /// </summary>
+        static HttpClient client;
+
+        /// <summary>
+        /// Initialisation client HTTP
+        /// </summary>
+        public static void Init()
+        {
+            // Lazily creates one shared client. There is no lock, so two first calls at the same
+            // time could each build a client.
+            if (client == null)
+            {
+                client = new HttpClient(new HttpClientHandler()
+                {
+                    AllowAutoRedirect = true,
+                    AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip,
+                    MaxAutomaticRedirections = 20
+                });
+
+                // Decompression is handled by the handler; this header asks the server for gzip
+                // explicitly.
+                client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip"));
+                // A timeout surfaces as TaskCanceledException, which the catch blocks below do not
+                // handle.
+                client.Timeout = TimeSpan.FromSeconds(60);
+            }
+        }
+
+        /// <summary>
+        /// Returns text in message when result is true, otherwise a French error text in message.
+        /// </summary>
+        public static async Task<HTTP_RESPONSE> LoadString(string url, string msg = "Chargement en cours...")
+        {
+            var ret = Connectivity.NetworkAccess;
+            var response = new HTTP_RESPONSE();
+
+            // Anything short of full internet access, such as none or a captive portal, is refused
+            // without showing the spinner.
+            if (ret != NetworkAccess.Internet)
+            {
+                response.message = "Vous n'avez pas accès à l'internet";
+                return response;
+            }
+
+            // This is a global loading setting, so it changes the message for every later loading
+            // overlay until it is set again.
+            Configurations.LoadingConfig.DefaultMessage = msg;
+
+            // The request runs inside the loading overlay, which stays up until the lambda
+            // completes.
+            await Loading.Instance.StartAsync(async progress =>
+            {
+                Init();
+                try
+                {
+                    var repCls = await client.GetAsync(url);
+                    // Turns non-2xx codes into HttpRequestException, so they land in the catch
+                    // with result still false.
+                    repCls.EnsureSuccessStatusCode();
+                    response.message = await repCls.Content.ReadAsStringAsync();
+                    response.result = true;
+                }
+                catch (HttpRequestException exp)
+                {
+                    response.message = "Une erreur est intervenue : " + exp.Message;
+                }
+            });
+
+            return response;
+        }
+
+        /// <summary>
+        /// Same flow as LoadString, but the body is returned as raw bytes in buffer. On success,
+        /// message stays null.
+        /// </summary>
+        public static async Task<HTTP_RESPONSE> LoadFile(string url, string msg = "Chargement en cours...")
+        {
+            var ret = Connectivity.NetworkAccess;
+            var response = new HTTP_RESPONSE();
+
+            if (ret != NetworkAccess.Internet)
+            {
+                response.message = "Vous n'avez pas accès à l'internet";
+                return response;
+            }
+
+            Configurations.LoadingConfig.DefaultMessage = msg;
+
+            await Loading.Instance.StartAsync(async progress =>
+            {
+                Init();
+                try
+                {
+                    var repCls = await client.GetAsync(url);
+                    repCls.EnsureSuccessStatusCode();
+                    response.buffer = await repCls.Content.ReadAsByteArrayAsync();
+                    response.result = true;
+                }
+                catch (HttpRequestException exp)
+                {
+                    response.message = "Une erreur est intervenue : " + exp.Message;
+                }
+            });
+
+            return response;
+        }
+
+        /// <summary>
+        /// Sends buf as a single form field named "request". The reply text goes in message.
+        /// </summary>
+        public static async Task<HTTP_RESPONSE> PostString(string url, String buf)
+        {
+            var ret = Connectivity.NetworkAccess;
+            var response = new HTTP_RESPONSE();
+        
+            if (ret != NetworkAccess.Internet)
+            {
+                response.message = "Vous n'avez pas accès à l'internet";
+                return response;
+            }
+
+            Configurations.LoadingConfig.DefaultMessage = "Soumission en cours...";
+
+            await Loading.Instance.StartAsync(async progress =>
+            {
+                Init();
+                try
+                {
+                    // buf is URL-encoded so that characters such as & or = cannot split the form
+                    // body into other fields.
+                    var content = new StringContent("request=" + WebUtility.UrlEncode(buf), Encoding.UTF8, "application/x-www-form-urlencoded");
+
+                    var repCls = await client.PostAsync(url, content);
+                    repCls.EnsureSuccessStatusCode();
+                    response.message = await repCls.Content.ReadAsStringAsync();
+                    response.result = true;
+                }
+                catch (HttpRequestException exp)
+                {
+                    response.message = "Une erreur est intervenue : " + exp.Message;
+                }
+            });
+
+            return response;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace FenbeLix
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Initialisation : ContentPage
+    {
+        MainMenuViewModel menu;
+        MenuEntry me;
+        public Initialisation()
+        {
+            InitializeComponent();
+        }
+        public Initialisation(MainMenuViewModel mn, MenuEntry e) : this()
+        {
+            menu = mn;
+            me = e;
+        }
+        protected async override void OnAppearing()
+        {
+            base.OnAppearing();
+            Indicator.Start();
+            // Pins load before the menu entry is chosen, so the opened page finds them ready.
+            await POI.InitPins();
+            System.Threading.Thread.Sleep(2000);
+            // Requires the two-argument constructor; with the parameterless one, menu stays null
+            // here.
+            menu.MainMenuSelectedItem = me;
+        }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            Indicator.Stop();
+        }
+    }
+}

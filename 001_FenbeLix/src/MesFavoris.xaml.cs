@@ -1,0 +1,71 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace FenbeLix
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MesFavoris : ContentPage
+    {
+        public MesFavoris()
+        {
+            InitializeComponent();
+        }
+
+        protected override async void OnAppearing()
+        {
+            string my_fav_url = string.Format("https://www.favorites-service.example/ws-3.5/my-favorites.ashx?u={0}", Settings.PseudoID);
+
+            // The second argument is passed as the loading message shown during the request.
+            var json_response = await HttpUtils.LoadString(my_fav_url, "Chargement en cours...");
+            // On failure, message carries the error text instead of the JSON and the binding
+            // context keeps its previous value.
+            if(json_response.result == false)
+            {
+                await Dialog.ShowMessage("Erreur liste mes spots favoris.", json_response.message, "OK");
+                return;
+            }
+
+            string json = json_response.message;
+
+            List<MYFAVORITE> mf = JsonConvert.DeserializeObject<List<MYFAVORITE>>(json);
+
+            // The favourites list is rebuilt from the server on every appearance.
+            BindingContext = POI.Favoris(mf);
+
+            base.OnAppearing();
+        }
+
+        async void OnDelete(object sender, EventArgs e)
+        {
+            var mi = ((MenuItem)sender);
+
+            var coll = BindingContext as System.Collections.ObjectModel.ObservableCollection<POI>;
+
+            var tb = coll.Where(c =>
+            {
+                // CommandParameter is bound to reference, so the boxed value must be a uint for
+                // this unboxing cast.
+                return (c.reference == (uint)mi.CommandParameter);
+            }).FirstOrDefault();
+
+            string rm_url = string.Format("https://www.favorites-service.example/ws-3.5/remove-my-favorite.ashx?u={0}&d={1}", Settings.PseudoID, tb.reference);
+            // The row is removed whether or not the server call succeeds, because the result is
+            // not checked.
+            await HttpUtils.LoadString(rm_url, "Chargement en cours...");
+
+            coll.Remove(tb);
+        }
+
+        async void ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            POI p = e.SelectedItem as POI;
+            FicheSpot ss = new FicheSpot(p);
+            await Navigation.PushAsync(ss);
+        }
+    }
+}
