@@ -51,11 +51,11 @@ namespace FenbeLix
 
             string json = JsonConvert.SerializeObject(a);
 
-            await HttpUtils.PostString("https://www.service-host.example/ws-3.5/add-commentaire.ashx", json);
+            await HttpUtils.PostString(Variables.URL_POST_ADD_COMMENTAIRE, json);
 
             // The post's result is not checked; success is judged only by whether the spot record
             // reloads, so a failed post still shows the success alert.
-            HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format("https://www.service-host.example/ws-3.5/fiche-spot.ashx?id={0}", poi.reference), "Chargement en cours...");
+            HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format(Variables.URL_SPOT, poi.reference), "Chargement en cours...");
 
             if (!response.result)
             {

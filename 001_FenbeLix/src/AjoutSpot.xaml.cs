@@ -115,7 +115,7 @@ namespace FenbeLix
             }
 
             String t = JsonConvert.SerializeObject(spot);
-            HTTP_RESPONSE h = await HttpUtils.PostString("https://www.aerial-places.example/ws-3.5/ajout-spot.ashx", t);
+            HTTP_RESPONSE h = await HttpUtils.PostString(Variables.URL_POST_ADD_SPOT, t);
             if (!h.result)
             {
                 await DisplayAlert("Erreur lors de l'ajout", h.message, "OK");

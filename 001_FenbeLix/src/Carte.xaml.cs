@@ -64,7 +64,7 @@ namespace FenbeLix
 
             // rajout des POIs
             tile = TileLayer.FromTileUri(
-                (x, y, z) => new Uri(string.Format("https://www.flightmap.example/cache/{2}/{0}/{1}.png", x, y, z)),256 );
+                (x, y, z) => new Uri(string.Format(Variables.URL_CACHE, x, y, z)),256 );
            
             // The overlay starts shown, so showTile must begin true to stay in step with
             // btnTile_Clicked.
@@ -341,7 +341,7 @@ namespace FenbeLix
            
             // regarde sur la structure utf-grid
             HTTP_RESPONSE hr = await HttpUtils.LoadString(
-                string.Format("https://www.flightmap.example/ws-3.5/utf-grid.ashx?lat={0}&lon={1}&z={2}&p={3}",
+                string.Format(Variables.URL_UTF_GRID,
                     e.Point.Latitude.ToString().Replace(',', '.'),
                     e.Point.Longitude.ToString().Replace(',', '.'),
                     z,

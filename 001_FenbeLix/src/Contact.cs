@@ -47,7 +47,7 @@ namespace FenbeLix
                 email = email.Text,
                 nom = nom.Text
             });
-            var resp = await HttpUtils.PostString("https://www.contact-service.example/ws-3.5/contact.ashx", json);
+            var resp = await HttpUtils.PostString(Variables.URL_POST_CONTACT, json);
 
             // The confirmation is shown and the page closed whatever the post returns.
             await DisplayAlert("FenbeLix", "Nous avons pris en compte votre demande. Nous reviendrons vers vous dans les meilleurs délais.", "OK");

@@ -84,7 +84,7 @@ namespace FenbeLix
 
 
             string jSON = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-            HTTP_RESPONSE resp = await HttpUtils.PostString("https://www.flightmap.example/ws-3.5/create-user.ashx", jSON);
+            HTTP_RESPONSE resp = await HttpUtils.PostString(Variables.URL_POST_CREATE_COMPTE, jSON);
             // On a failed call the page stays open so the user can retry with the same input.
             if(resp.result == false)
             {
@@ -139,7 +139,7 @@ namespace FenbeLix
 
         private void R3_Tapped(object sender, EventArgs e)
         {
-            Launcher.OpenAsync(new Uri("https://www.flightmap.example/mentions-legales.aspx"));
+            Launcher.OpenAsync(new Uri(Variables.URL_MENTIONS));
         }
 
         /// <summary>

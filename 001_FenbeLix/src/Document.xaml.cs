@@ -42,7 +42,7 @@ namespace FenbeLix
         public Document(POI p):this()
         {
             this.poi = p;
-            this.url = String.Format("https://www.flight-sheets.example/ws-3.5/fiche-vol.ashx?id={0}",poi.reference);
+            this.url = String.Format(Variables.URL_FICHE_VOL,poi.reference);
             this.filename = String.Format("fiche{0}.pdf",poi.reference);
             this.Title = String.Format("Fiche de vol n°{0}",poi.reference);
         }

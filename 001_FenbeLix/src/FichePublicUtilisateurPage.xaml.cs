@@ -1,4 +1,3 @@
-using FenbeLix.Views.Popups;
 using Newtonsoft.Json;
 using System;
 using Xamarin.Forms;
@@ -32,7 +31,7 @@ namespace FenbeLix
         protected async override void OnAppearing()
         {
             // Runs on every appearance, so returning to the page reloads the profile.
-            var result = await Utils.HttpUtils.LoadString(string.Format("https://api.example/ws-3.5/fiche-membre.ashx?id={0}", pseudo), "Chargement en cours...");
+            var result = await HttpUtils.LoadString(string.Format(Variables.URL_MEMBRE, pseudo), "Chargement en cours...");
             if (!result.result)
             {
                 await Dialog.ShowMessage("Erreur sur la fiche du télé-pilote.", result.message, "OK");

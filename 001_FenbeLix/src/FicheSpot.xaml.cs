@@ -32,7 +32,7 @@ namespace FenbeLix
 
         protected override async void OnAppearing()
         {
-            HTTP_RESPONSE resp = await HttpUtils.LoadString("https://www.aerialmaps.example/ws-3.5/fiche-spot.ashx?id=" + poi.reference, "Chargement en cours...");
+            HTTP_RESPONSE resp = await HttpUtils.LoadString(string.Format(Variables.URL_SPOT, poi.reference), "Chargement en cours...");
             if (!resp.result)
             {
                 await Dialog.ShowMessage("Erreur Fiche spots.", resp.message, "OK");
@@ -113,7 +113,7 @@ namespace FenbeLix
                 await Dialog.ShowMessage("Ajouter aux favoris", "Merci de vous connecter avant de pouvoir ajouter ce spot à vos favoris.", "Fermer");
             } else
             {
-                HTTP_RESPONSE resp = await HttpUtils.LoadString("https://www.aerialmaps.example/ws-3.5/add-my-favorite.ashx?u=" + Settings.PseudoID + "&d=" + poi.reference, "Chargement en cours...");
+                HTTP_RESPONSE resp = await HttpUtils.LoadString(string.Format(Variables.URL_ADD_FAVORI, Settings.PseudoID, poi.reference), "Chargement en cours...");
                 RESPONSE r = JsonConvert.DeserializeObject<RESPONSE>(resp.message);
                 await Dialog.ShowMessage("Ajouter aux favoris", r.message, "OK");
             }
@@ -123,13 +123,13 @@ namespace FenbeLix
         {
             await Share.RequestAsync(new ShareTextRequest
             {
-                Uri = "https://www.aerialmaps.example/fiche-spot.aspx?id=" + poi.reference
+                Uri = string.Format(Variables.URL_PAGE_SPOT, poi.reference)
             });
         }
 
         private async void Like_Clicked(Object sender, EventArgs e)
         {
-            await HttpUtils.LoadString("https://www.aerialmaps.example/ws-3.5/rating.ashx?id=" + poi.reference, "Chargement en cours...");
+            await HttpUtils.LoadString(string.Format(Variables.URL_RATING_SPOT, poi.reference), "Chargement en cours...");
             poi.evaluation++;
             poi.Update();
 

@@ -139,109 +139,130 @@ namespace FenbeLix
         /// Clé API Weather
         /// </summary>
         public const string WEATHER_API = "YOUR_WEATHER_API_KEY";
+        /// <summary>
+        /// Adresse de l'API Weather
+        /// </summary>
+        public static readonly string WEATHER = Environment.GetEnvironmentVariable("FENBELIX_WEATHER") ?? "https://api.openweathermap.org/";
+
+        /// <summary>
+        /// Adresse de Location IQ
+        /// </summary>
+        public static readonly string PLACES = Environment.GetEnvironmentVariable("FENBELIX_PLACES") ?? "https://api.locationiq.com/";
 
         /// <summary>
         /// Auto complétion (Location IQ)
         /// </summary>
-        public const string LOCATIONIQ_SEARCH = "https://api.locationiq.com/v1/autocomplete.php?key=YOUR_LOCATIONIQ_KEY&q={0}";
+        public static readonly string LOCATIONIQ_SEARCH = PLACES + "v1/autocomplete.php?key=YOUR_LOCATIONIQ_KEY&q={0}";
 
         /// <summary>
         /// Site Web
         /// </summary>
-        public const string SITE = "https://www.app-host.example/";
+        public static readonly string SITE = Environment.GetEnvironmentVariable("FENBELIX_SITE") ?? "https://www.app-host.example/";
         /// <summary>
         /// WebService Version
         /// </summary>
-        public const string WS = SITE + "ws-3.5/";
+        public static readonly string WS = SITE + "ws-3.5/";
         /// <summary>
         /// URL Get Spot
         /// </summary>
-        public const string URL_SPOTS = WS + "spots.ashx";
+        public static readonly string URL_SPOTS = WS + "spots.ashx";
         /// <summary>
         /// URL Get Fiche Vol
         /// </summary>
-        public const string URL_FICHE_VOL = WS + "fiche-vol.ashx?id={0}";
+        public static readonly string URL_FICHE_VOL = WS + "fiche-vol.ashx?id={0}";
         /// <summary>
         /// URL Get Spot
         /// </summary>
-        public const string URL_SPOT = WS + "fiche-spot.ashx?id={0}";
+        public static readonly string URL_SPOT = WS + "fiche-spot.ashx?id={0}";
         /// <summary>
         /// URL Get Spot
         /// </summary>
-        public const string URL_OUBLI = WS + "fiche-spot.ashx?id={0}";
+        public static readonly string URL_OUBLI = WS + "fiche-spot.ashx?id={0}";
         /// <summary>
         /// URL Get Fiche Membre
         /// </summary>
-        public const string URL_MEMBRE = WS + "fiche-membre.ashx?id={0}";
+        public static readonly string URL_MEMBRE = WS + "fiche-membre.ashx?id={0}";
         /// <summary>
         /// URL Get Profil
         /// </summary>
-        public const string URL_PROFIL = WS + "profil.ashx?id={0}";
+        public static readonly string URL_PROFIL = WS + "profil.ashx?id={0}";
         /// <summary>
         /// URL Rating Spot
         /// </summary>
-        public const string URL_RATING_SPOT = WS + "rating.ashx?id={0}";
+        public static readonly string URL_RATING_SPOT = WS + "rating.ashx?id={0}";
         /// <summary>
         /// URL POST Création du compte
         /// </summary>
-        public const string URL_POST_CREATE_COMPTE = WS + "create-user.ashx";
+        public static readonly string URL_POST_CREATE_COMPTE = WS + "create-user.ashx";
         /// <summary>
         /// URL POST Mise à jour du profil
         /// </summary>
-        public const string URL_POST_UPDATE_COMPTE = WS + "update-profil.ashx";
+        public static readonly string URL_POST_UPDATE_COMPTE = WS + "update-profil.ashx";
         /// <summary>
         /// URL POST Ajout d'un commentaire 
         /// </summary>
-        public const string URL_POST_ADD_COMMENTAIRE = WS + "add-commentaire.ashx";
+        public static readonly string URL_POST_ADD_COMMENTAIRE = WS + "add-commentaire.ashx";
         /// <summary>
         /// URL POST Ajout d'un spot
         /// </summary>
-        public const string URL_POST_ADD_SPOT = WS + "ajout-spot.ashx";
+        public static readonly string URL_POST_ADD_SPOT = WS + "ajout-spot.ashx";
         /// <summary>
         /// URL POST Modif d'un spot
         /// </summary>
-        public const string URL_POST_UPDATE_SPOT = WS + "modif-spot.ashx";
+        public static readonly string URL_POST_UPDATE_SPOT = WS + "modif-spot.ashx";
         /// <summary>
         /// URL Envoie un email
         /// </summary>
-        public const string URL_POST_CONTACT = WS + "contact.ashx";
+        public static readonly string URL_POST_CONTACT = WS + "contact.ashx";
         /// <summary>
         /// Connexion de l'utilisateur
         /// </summary>
-        public const string URL_AUTH = WS + "auth.ashx?u={0}&p={1}";
+        public static readonly string URL_AUTH = WS + "auth.ashx?u={0}&p={1}";
         /// <summary>
         /// Ajout un favoris
         /// </summary>
-        public const string URL_ADD_FAVORI = WS + "add-my-favorite.ashx?u={0}&d={1}";
+        public static readonly string URL_ADD_FAVORI = WS + "add-my-favorite.ashx?u={0}&d={1}";
         /// <summary>
         /// Retire un favoris
         /// </summary>
-        public const string URL_REMOVE_FAVORI = WS + "remove-my-favorite.ashx?u={0}&d={1}";
+        public static readonly string URL_REMOVE_FAVORI = WS + "remove-my-favorite.ashx?u={0}&d={1}";
         /// <summary>
         ///  Liste de mes favoris
         /// </summary>
-        public const string URL_MY_FAVORIS = WS + "my-favorites.ashx?u={0}";
+        public static readonly string URL_MY_FAVORIS = WS + "my-favorites.ashx?u={0}";
         /// <summary>
         /// Liste une checklist
         /// </summary>
-        public const string URL_CHECKLIST = WS + "my-checklist.ashx?u={0}";
+        public static readonly string URL_CHECKLIST = WS + "my-checklist.ashx?u={0}";
         /// <summary>
         /// Grille UTF selon la position et le zoom
         /// </summary>
-        public const string URL_UTF_GRID = WS + "utf-grid.ashx?lat={0}&lon={1}&z={2}&p={3}";
+        public static readonly string URL_UTF_GRID = WS + "utf-grid.ashx?lat={0}&lon={1}&z={2}&p={3}";
 
         /// <summary>
         /// Adresse page partenaire
         /// </summary>
-        public const string URL_PUB_AA = SITE + "partenaire.aspx";
+        public static readonly string URL_PUB_AA = SITE + "partenaire.aspx";
         /// <summary>
         /// Photo vide
         /// </summary>
-        public const string URL_PHOTO_VIDE = SITE + "img/photo-vide.png";
+        public static readonly string URL_PHOTO_VIDE = SITE + "img/photo-vide.png";
         /// <summary>
         /// Photo d'un spot
         /// </summary>
-        public const string URL_PHOTO = SITE + "photos/normal/{0}";
+        public static readonly string URL_PHOTO = SITE + "photos/normal/{0}";
+        /// <summary>
+        /// Page d'un spot sur le site
+        /// </summary>
+        public static readonly string URL_PAGE_SPOT = SITE + "fiche-spot.aspx?id={0}";
+        /// <summary>
+        /// Mentions légales
+        /// </summary>
+        public static readonly string URL_MENTIONS = SITE + "mentions-legales.aspx";
+        /// <summary>
+        /// Tuiles de la carte (x, y, zoom)
+        /// </summary>
+        public static readonly string URL_CACHE = SITE + "cache/{2}/{0}/{1}.png";
 
     }
 }

@@ -31,7 +31,7 @@ namespace FenbeLix
 
         void CGU_Tapped(object sender, EventArgs e)
         {
-            Launcher.OpenAsync(new Uri("https://www.service.example/mentions-legales.aspx"));
+            Launcher.OpenAsync(new Uri(Variables.URL_MENTIONS));
         }
 
         async void Connexion_Clicked(object sender, EventArgs e)
@@ -43,7 +43,7 @@ namespace FenbeLix
                 return;
             }
 
-            HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format("https://www.service.example/ws-3.5/auth.ashx?u={0}&p={1}", Uri.EscapeDataString(pseudo.Text), Uri.EscapeDataString(StringUtils.ToBase64(passe.Text))), "Chargement en cours...");
+            HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format(Variables.URL_AUTH, Uri.EscapeDataString(pseudo.Text), Uri.EscapeDataString(StringUtils.ToBase64(passe.Text))), "Chargement en cours...");
             if (!response.result)
             {
                 await Dialog.ShowMessage("Erreur de connexion", response.message, "OK");

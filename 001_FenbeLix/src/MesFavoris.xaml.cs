@@ -18,7 +18,7 @@ namespace FenbeLix
 
         protected override async void OnAppearing()
         {
-            string my_fav_url = string.Format("https://www.favorites-service.example/ws-3.5/my-favorites.ashx?u={0}", Settings.PseudoID);
+            string my_fav_url = string.Format(Variables.URL_MY_FAVORIS, Settings.PseudoID);
 
             // The second argument is passed as the loading message shown during the request.
             var json_response = await HttpUtils.LoadString(my_fav_url, "Chargement en cours...");
@@ -53,7 +53,7 @@ namespace FenbeLix
                 return (c.reference == (uint)mi.CommandParameter);
             }).FirstOrDefault();
 
-            string rm_url = string.Format("https://www.favorites-service.example/ws-3.5/remove-my-favorite.ashx?u={0}&d={1}", Settings.PseudoID, tb.reference);
+            string rm_url = string.Format(Variables.URL_REMOVE_FAVORI, Settings.PseudoID, tb.reference);
             // The row is removed whether or not the server call succeeds, because the result is
             // not checked.
             await HttpUtils.LoadString(rm_url, "Chargement en cours...");

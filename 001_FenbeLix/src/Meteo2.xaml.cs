@@ -1,4 +1,3 @@
-using FenbeLix.Pages;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -41,7 +40,7 @@ namespace FenbeLix
         {
             // Coordinates are stored with a comma decimal separator on French locales; the query
             // needs a dot.
-            ApiResponse r = await ApiCaller.Get(String.Format("https://api.openweathermap.org/data/2.5/uvi?lat={0}&lon={1}&appid={2}", poi.Latitude.Replace(",", "."), poi.Longitude.Replace(",", "."), "YOUR_OPENWEATHERMAP_API_KEY"), null);
+            ApiResponse r = await ApiCaller.Get(String.Format(Variables.WEATHER + "data/2.5/uvi?lat={0}&lon={1}&appid={2}", poi.Latitude.Replace(",", "."), poi.Longitude.Replace(",", "."), Variables.WEATHER_API), null);
             if (r.Successful)
             {
                 UVI uvi = JsonConvert.DeserializeObject<UVI>(r.Response);
@@ -51,7 +50,7 @@ namespace FenbeLix
                 
         private async Task GetForecast()
         {
-            ApiResponse r = await ApiCaller.Get(String.Format("https://api.openweathermap.org/data/2.5/forecast?lat={0}&lon={1}&appid={2}&units=metric&lang=fr", poi.Latitude.Replace(",", "."), poi.Longitude.Replace(",", "."), "YOUR_OPENWEATHERMAP_API_KEY"), null);
+            ApiResponse r = await ApiCaller.Get(String.Format(Variables.WEATHER + "data/2.5/forecast?lat={0}&lon={1}&appid={2}&units=metric&lang=fr", poi.Latitude.Replace(",", "."), poi.Longitude.Replace(",", "."), Variables.WEATHER_API), null);
             if (r.Successful)
             {
                 try

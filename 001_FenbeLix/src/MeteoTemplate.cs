@@ -1,4 +1,3 @@
-using FenbeLix.Bindings;
 using System;
 using Xamarin.Forms;
 using Xamarin.Essentials;

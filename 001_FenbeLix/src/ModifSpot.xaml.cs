@@ -42,7 +42,7 @@ namespace FenbeLix
                 return;
             }
 
-            string url = string.Format("https://www.aerial-places.example/ws-3.5/fiche-spot.ashx?id={0}", poi.reference);
+            string url = string.Format(Variables.URL_SPOT, poi.reference);
 
             HTTP_RESPONSE r = await HttpUtils.LoadString(url, "Chargement en cours...");
 
@@ -161,7 +161,7 @@ namespace FenbeLix
 
             string contenu = JsonConvert.SerializeObject(s);
 
-            string url = "https://www.aerial-places.example/ws-3.5/modif-spot.ashx";
+            string url = Variables.URL_POST_UPDATE_SPOT;
 
             HTTP_RESPONSE response = await HttpUtils.PostString(url, contenu);
 

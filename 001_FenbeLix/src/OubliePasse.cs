@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace FenbeLix
 {
-	[XamlFilePath("FenbeLix/Views/OubliePass.xaml")]
 	public partial class OubliePasse : ContentPage
 	{
 		/// <summary>
@@ -24,7 +23,7 @@ namespace FenbeLix
 
         private void CGU_Tapped(object sender, EventArgs e)
         {
-            Launcher.OpenAsync(new Uri("https://www.flightsites.example/mentions-legales.aspx"));
+            Launcher.OpenAsync(new Uri(Variables.URL_MENTIONS));
         }
 
         private async void Connexion_Clicked(object sender, EventArgs e) {
@@ -35,7 +34,7 @@ namespace FenbeLix
             }
 
             // The address goes into the query string as typed, without URL escaping.
-            string url = String.Format("https://www.flightsites.example/ws-3.5/fiche-spot.ashx?id={0}", email.Text);
+            string url = String.Format(Variables.URL_OUBLI, email.Text);
             HTTP_RESPONSE httpResponse = await HttpUtils.LoadString(url, "Chargement en cours...");
 
             // A false result means the request itself failed, and its message is shown as the

@@ -115,9 +115,9 @@ namespace FenbeLix
             get
             {
                 if (photo1.IsEmpty())
-                    return new Uri("https://www.aerial-photos.example/img/photo-vide.png");
+                    return new Uri(Variables.URL_PHOTO_VIDE);
                 else
-                    return new Uri($"https://www.aerial-photos.example/photos/normal/{photo1}");
+                    return new Uri(string.Format(Variables.URL_PHOTO, photo1));
             }
         }
 
@@ -337,15 +337,15 @@ namespace FenbeLix
             switch(i)
             {
                 case 1:
-                    return $"https://www.aerial-photos.example/photos/normal/{photo2}";
+                    return string.Format(Variables.URL_PHOTO, photo2);
                 case 2:
-                    return $"https://www.aerial-photos.example/photos/normal/{photo3}";
+                    return string.Format(Variables.URL_PHOTO, photo3);
                 case 3:
-                    return $"https://www.aerial-photos.example/photos/normal/{photo4}";
+                    return string.Format(Variables.URL_PHOTO, photo4);
                 case 4:
-                    return $"https://www.aerial-photos.example/photos/normal/{photo5}";
+                    return string.Format(Variables.URL_PHOTO, photo5);
                 default:
-                    return $"https://www.aerial-photos.example/photos/normal/{photo1}";
+                    return string.Format(Variables.URL_PHOTO, photo1);
             }
 
         }
@@ -387,7 +387,7 @@ namespace FenbeLix
         {
             // On failure it returns an empty list, and the cache time is not updated, so the next
             // call retries.
-            HTTP_RESPONSE tuple = await HttpUtils.LoadString("https://www.aerial-photos.example/ws-3.5/spots.ashx", msg);
+            HTTP_RESPONSE tuple = await HttpUtils.LoadString(Variables.URL_SPOTS, msg);
             if (tuple.result)
             {
                 List<POI> pois = JsonConvert.DeserializeObject<List<POI>>(tuple.message);

@@ -20,7 +20,7 @@ namespace FenbeLix
         /// </summary>
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            await Launcher.OpenAsync(new Uri("https://www.aerial-partner.example/offer.aspx"));
+            await Launcher.OpenAsync(new Uri(Variables.URL_PUB_AA));
         }
     }
 }

@@ -8,8 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.GoogleMaps;
 using UXDivers.Grial;
-using FenbeLix.Resources;
-using FenbeLix.Resources.ChromeCast;
 using Plugin.Media;
 using Newtonsoft.Json;
 using System.Net;
@@ -24,7 +22,6 @@ using FFImageLoading.Transformations;
 using AiForms.Dialogs;
 using AiForms.Dialogs.Abstractions;
 using Xamanimation;
-using CarouselView.FormsPlugin.Abstractions;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms.Internals;
 using Xamarin.Essentials;
@@ -101,7 +98,7 @@ namespace FenbeLix
                 httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                 // The query text is escaped so that spaces, "&" or "#" stay inside the q parameter
                 // and cannot start a new parameter.
-                string url = String.Format("https://api.locationiq.com/v1/autocomplete.php?key=YOUR_LOCATIONIQ_API_KEY&q={0}", Uri.EscapeDataString(txt));
+                string url = String.Format(Variables.LOCATIONIQ_SEARCH, Uri.EscapeDataString(txt));
                 var request = new HttpRequestMessage(HttpMethod.Get, url);
                 var response = await httpClient.SendAsync(request);
                 

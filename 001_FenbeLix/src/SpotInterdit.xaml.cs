@@ -64,7 +64,7 @@ namespace FenbeLix
             });
             // The response is not checked; the confirmation and close follow once the post
             // completes.
-            await HttpUtils.PostString("https://www.app-backend.example/ws-3.5/contact.ashx", json);
+            await HttpUtils.PostString(Variables.URL_POST_CONTACT, json);
             await DisplayAlert("FenbeLix", "Nous avons pris en compte votre demande. Nous reviendrons vers vous dans les meilleurs délais.", "OK");
             await Navigation.PopModalAsync();
         }

@@ -32,5 +32,13 @@ namespace FenbeLix
         {
             return path.ToFolderPath().TrimEnd(PathSeparator[0]) + other;
         }
+
+        /// <summary>
+        /// Fins de ligne au format CRLF
+        /// </summary>
+        public static string ToCRLF(this string text)
+        {
+            return text.Replace("\r\n", "\n").Replace("\n", "\r\n");
+        }
     }
 }
