@@ -1,0 +1,29 @@
+// The host's part, as the phone's head does it: the platform is set up, the platform services that
+// the app asks DependencyService for are registered, then the App is created and shown.
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.StandIn;
+
+namespace FenbeLix.Example
+{
+    public static class Phone
+    {
+        static bool ready;
+
+        public static App Start()
+        {
+            if (!ready)
+            {
+                ready = true;
+                PhoneScreen.Init();
+                PopupNavigation.Instance.Pushed += (s, e) => PhoneScreen.PopupPushed(e.Page);
+                PopupNavigation.Instance.Popped += (s, e) => PhoneScreen.PopupPopped(e.Page);
+                DependencyService.Register<IPdfRasterizer, PdfRasterizer>();
+                DependencyService.Register<IAppSettingsHelper, AppSettingsHelper>();
+            }
+            var app = new App();
+            PhoneScreen.LoadApplication(app);
+            return app;
+        }
+    }
+}
