@@ -77,7 +77,8 @@ namespace Xamarin.Essentials
         {
             var places = Environment.GetEnvironmentVariable("FENBELIX_PLACES");
             places = string.IsNullOrEmpty(places) ? "https://api.locationiq.com/" : places.TrimEnd('/') + "/";
-            var url = string.Format(CultureInfo.InvariantCulture, "{0}v1/reverse.php?key=x&lat={1}&lon={2}&format=json", places, latitude, longitude);
+            var url = string.Format(
+                CultureInfo.InvariantCulture, "{0}v1/reverse.php?key=x&lat={1}&lon={2}&format=json", places, latitude, longitude);
             using (var response = await http.GetAsync(url).ConfigureAwait(false))
             {
                 if (response.StatusCode == HttpStatusCode.NotFound)

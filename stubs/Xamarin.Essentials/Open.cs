@@ -50,7 +50,7 @@ namespace Xamarin.Essentials
 
     public static class Map
     {
-        public static Task OpenAsync(Location location, MapLaunchOptions options) =>
-            StandIn.Open(string.Format(CultureInfo.InvariantCulture, "[map] {0},{1} {2}", location.Latitude, location.Longitude, options?.Name));
+        public static Task OpenAsync(Location location, MapLaunchOptions options) => StandIn.Open(
+            string.Format(CultureInfo.InvariantCulture, "[map] {0},{1} {2}", location.Latitude, location.Longitude, options?.Name));
     }
 }

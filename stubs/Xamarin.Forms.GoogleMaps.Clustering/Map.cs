@@ -55,11 +55,14 @@ namespace Xamarin.Forms.GoogleMaps
     {
         const double ViewWidth = 400, ViewHeight = 700, TileSize = 256, MinZoom = 2, MaxZoom = 21;
 
-        public static readonly BindableProperty MapTypeProperty = BindableProperty.Create(nameof(MapType), typeof(MapType), typeof(Map), MapType.Street);
+        public static readonly BindableProperty MapTypeProperty =
+            BindableProperty.Create(nameof(MapType), typeof(MapType), typeof(Map), MapType.Street);
 
-        public static readonly BindableProperty IsShowingUserProperty = BindableProperty.Create(nameof(IsShowingUser), typeof(bool), typeof(Map), false);
+        public static readonly BindableProperty IsShowingUserProperty =
+            BindableProperty.Create(nameof(IsShowingUser), typeof(bool), typeof(Map), false);
 
-        public static readonly BindableProperty MyLocationEnabledProperty = BindableProperty.Create(nameof(MyLocationEnabled), typeof(bool), typeof(Map), false);
+        public static readonly BindableProperty MyLocationEnabledProperty =
+            BindableProperty.Create(nameof(MyLocationEnabled), typeof(bool), typeof(Map), false);
 
         CameraUpdate initialCameraUpdate;
         bool shown;
@@ -133,7 +136,8 @@ namespace Xamarin.Forms.GoogleMaps
         public void MoveToRegion(MapSpan span, bool animate = true)
         {
             var zoomLongitude = Math.Log(ViewWidth * 360 / (TileSize * span.LongitudeDegrees), 2);
-            var height = Math.Abs(MercatorY(span.Center.Latitude + span.LatitudeDegrees / 2) - MercatorY(span.Center.Latitude - span.LatitudeDegrees / 2));
+            var height = Math.Abs(
+                MercatorY(span.Center.Latitude + span.LatitudeDegrees / 2) - MercatorY(span.Center.Latitude - span.LatitudeDegrees / 2));
             var zoomLatitude = Math.Log(ViewHeight / (TileSize * height), 2);
             Move(new CameraPosition(span.Center, Math.Min(zoomLongitude, zoomLatitude)));
         }
@@ -185,7 +189,8 @@ namespace Xamarin.Forms.GoogleMaps
             var location = Environment.GetEnvironmentVariable("FENBELIX_LOCATION")?.Split(',');
             if (!args.Handled && location?.Length == 2)
             {
-                var device = new Position(double.Parse(location[0].Trim(), CultureInfo.InvariantCulture), double.Parse(location[1].Trim(), CultureInfo.InvariantCulture));
+                var device = new Position(
+                    double.Parse(location[0].Trim(), CultureInfo.InvariantCulture), double.Parse(location[1].Trim(), CultureInfo.InvariantCulture));
                 Move(new CameraPosition(device, CameraPosition.Zoom));
             }
         }
@@ -235,6 +240,7 @@ namespace Xamarin.Forms.GoogleMaps
 
         static double LongitudeAt(double x) => ((x * 360) % 360 + 360) % 360 - 180;
 
-        static double LatitudeAt(double y) => 90 - 360 * Math.Atan(Math.Exp((Math.Max(0, Math.Min(1, y)) - 0.5) * 2 * Math.PI)) / Math.PI;
+        static double LatitudeAt(double y) =>
+            90 - 360 * Math.Atan(Math.Exp((Math.Max(0, Math.Min(1, y)) - 0.5) * 2 * Math.PI)) / Math.PI;
     }
 }

@@ -54,7 +54,7 @@ namespace Xamarin.Forms.GoogleMaps
             {
                 Position a = Positions[i], b = Positions[j];
                 if ((a.Latitude > point.Latitude) != (b.Latitude > point.Latitude)
-                    && point.Longitude < (b.Longitude - a.Longitude) * (point.Latitude - a.Latitude) / (b.Latitude - a.Latitude) + a.Longitude)
+                    && point.Longitude < a.Longitude + (b.Longitude - a.Longitude) * (point.Latitude - a.Latitude) / (b.Latitude - a.Latitude))
                 {
                     inside = !inside;
                 }
@@ -78,7 +78,8 @@ namespace Xamarin.Forms.GoogleMaps
         // The address the map would load for tile (x, y) at zoom level z.
         public Uri TileUri(int x, int y, int zoom) => makeTileUri(x, y, zoom);
 
-        public static TileLayer FromTileUri(Func<int, int, int, Uri> makeTileUri, int tileSize = 256) => new TileLayer(makeTileUri, tileSize);
+        public static TileLayer FromTileUri(Func<int, int, int, Uri> makeTileUri, int tileSize = 256) =>
+            new TileLayer(makeTileUri, tileSize);
     }
 
     public class MapStyle
