@@ -61,6 +61,8 @@ namespace FenbeLix.Tests
         {
             var app = Start();
             Wait<Carte>();
+            // The first start selects the map from Initialisation's own thread: let it finish.
+            Until(() => Variables.menu.courant?.Name == "Carte", "the map entry is selected");
             return app;
         }
 
