@@ -70,9 +70,9 @@ namespace FenbeLix
     public static class sunriset
     {
         /// <summary>
-        /// Heures locales (en heures décimales) du coucher puis du lever du soleil au jour et au lieu donnés
+        /// Heures universelles (en heures décimales) du lever puis du coucher du soleil au jour et au lieu donnés
         /// </summary>
-        public static void SunriseSunset(int year, int month, int day, double lat, double lon, out double sunset, out double sunrise)
+        public static void SunriseSunset(int year, int month, int day, double lat, double lon, out double sunrise, out double sunset)
         {
             var date = new DateTime(year, month, day, 12, 0, 0, DateTimeKind.Utc);
             double n = (date - new DateTime(2000, 1, 1, 12, 0, 0, DateTimeKind.Utc)).TotalDays;
@@ -87,8 +87,7 @@ namespace FenbeLix
             double cosH = (Math.Sin(-0.833 * Math.PI / 180) - Math.Sin(latRad) * Math.Sin(declination)) / (Math.Cos(latRad) * Math.Cos(declination));
             double h = Math.Acos(Math.Max(-1, Math.Min(1, cosH))) * 180 / Math.PI;
             DateTime noon = new DateTime(2000, 1, 1, 12, 0, 0, DateTimeKind.Utc).AddDays(jTransit);
-            double offset = TimeZoneInfo.Local.GetUtcOffset(noon).TotalHours;
-            double noonHours = (noon - date.Date).TotalHours + offset;
+            double noonHours = (noon - date.Date).TotalHours;
             sunrise = noonHours - h / 15;
             sunset = noonHours + h / 15;
         }

@@ -100,7 +100,8 @@ static class Weather
     {
         var inv = CultureInfo.InvariantCulture;
         lon = 0;
-        return double.TryParse(r.Query["lat"], NumberStyles.Float, inv, out lat) && double.TryParse(r.Query["lon"], NumberStyles.Float, inv, out lon);
+        return double.TryParse(r.Query["lat"], NumberStyles.Float, inv, out lat) && double.TryParse(r.Query["lon"], NumberStyles.Float, inv, out lon)
+            && Math.Abs(lat) <= 90 && Math.Abs(lon) <= 180;
     }
 
     static IResult Error() => StubServer.Ok(new { cod = "400", message = "wrong latitude or longitude" }, 400);
