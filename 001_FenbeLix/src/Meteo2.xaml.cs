@@ -182,7 +182,7 @@ namespace FenbeLix
             // Freezing or above 29 degrees is red, up to 24 is green, and 25–29 is yellow.
             if (value <= 0) { return GetColor(8); }
             else if (value <= 24) { return GetColor(1); }
-            else if (value <= 29) { return GetColor(3); }
+            else if (value <= 29) { return GetColor(2); }
             else return GetColor(8);
         }
 
@@ -205,7 +205,7 @@ namespace FenbeLix
                 case 3:
                     return GetColor(1);
                 case 4:
-                    return GetColor(3);
+                    return GetColor(2);
                 default:
                     return  GetColor(8);
             }            

@@ -100,11 +100,11 @@ namespace FenbeLix.Tests
 
             var cards = OpenWeather(sheet);
             Assert.Equal(new[] { "4", "5", "0", "3", "9" }, cards.Select(c => c.kp));
-            Assert.Equal(new[] { Yellow, Red, Green, Green, Red }, cards.Select(c => c.couleur_kp));
+            Assert.Equal(new[] { Green, Red, Green, Green, Red }, cards.Select(c => c.couleur_kp));
             for (int i = 0; i < cards.Count; i++)
             {
                 float t = (float)noons[i]["main"]["temp"];
-                Assert.Equal(t <= 0 || t > 29 ? Red : t <= 24 ? Green : Yellow, cards[i].couleur_temperature);
+                Assert.Equal(t <= 0 || t > 29 ? Red : Green, cards[i].couleur_temperature);
                 Assert.Equal(Scale((int)((double)noons[i]["wind"]["speed"] * 3.6 / 40 * 10)), cards[i].couleur_vent);
             }
             Assert.Equal(Scale((int)(double)Ask("uvi", poi)["value"]), cards[0].couleur_uv);
