@@ -94,7 +94,7 @@ namespace FenbeLix
             }
 
             RESPONSE response = JsonConvert.DeserializeObject<RESPONSE>(resp.message);
-            if (resp.result == false)
+            if (response.result == false)
             {
                 await DisplayAlert("FenbeLix", response.message, "OK");
                 return;
