@@ -11,14 +11,6 @@ namespace FenbeLix.Tests
         static readonly string[] SignedIn = { "Mes spots", "Mes spots favoris", "Mon profil", "Me déconnecter" };
         static readonly string[] SignedOut = { "Me connecter", "Créer un compte" };
 
-        /// <summary>Phone.StartWithSpots, then waits until Initialisation's own thread has finished choosing the map
-        /// entry, so that the test's menu choices do not run into it.</summary>
-        internal static void Start()
-        {
-            Phone.StartWithSpots();
-            Phone.Until(() => Variables.menu.courant?.Name == "Carte", "the map entry is chosen");
-        }
-
         static Login OpenLogin()
         {
             Phone.Menu("Me connecter");
@@ -40,7 +32,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void SignInGreetsThePilotStoresTheAccountAndShowsTheSignedInMenu()
         {
-            Start();
+            Phone.StartWithSpots();
             Assert.Equal("Bonjour pilote1,\r\nVous êtes connecté !", SignIn("pilote1", "motdepasse1"));
             Phone.Wait<Carte>();
             Assert.Equal((1, "pilote1", "pilote1@example.fr"), (Settings.PseudoID, Settings.Pseudo, Settings.Email));
@@ -51,7 +43,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void SignOutClearsTheAccountAndShowsTheSignedOutMenu()
         {
-            Start();
+            Phone.StartWithSpots();
             SignIn("AirLoic", "loicvole2025");
             Phone.Wait<Carte>();
             Phone.Menu("Me déconnecter");
@@ -64,7 +56,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void SignInRefusesAnEmptyFieldOrAWrongPassword()
         {
-            Start();
+            Phone.StartWithSpots();
             var login = OpenLogin();
             Type(login, "pseudo", "pilote1");
             Phone.Click(login, "Connexion");
@@ -80,7 +72,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void ForgottenPasswordSendsTheMailForAKnownEmailAndTheTermsOpenTheLegalPage()
         {
-            Start();
+            Phone.StartWithSpots();
             TapLabel(OpenLogin(), "J'ai oublié mon mot de passe");
             var page = Phone.Wait<OubliePasse>();
             TapLabel(page, "Conditions générales d'utilisation");
@@ -96,7 +88,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void ForgottenPasswordRefusesAnEmptyOrUnknownEmail()
         {
-            Start();
+            Phone.StartWithSpots();
             TapLabel(OpenLogin(), "J'ai oublié mon mot de passe");
             var page = Phone.Wait<OubliePasse>();
             int resets = Phone.Store.PasswordResets.Count;
@@ -134,7 +126,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void CreateAccountSendsTheFormWithTheAvatarClosesAndThePilotCanSignIn()
         {
-            Start();
+            Phone.StartWithSpots();
             var album = Directory.CreateDirectory(Path.Combine(Phone.Home, "album")).FullName;
             var photo = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3, 4 };
             File.WriteAllBytes(Path.Combine(album, "moi.png"), photo);
@@ -165,7 +157,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void CreateAccountChecksTheFormInOrderAndTheTicksToggle()
         {
-            Start();
+            Phone.StartWithSpots();
             var page = OpenCreation();
             var expected = new[]
             {
@@ -202,7 +194,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void CreateAccountRefusedByTheServerShowsItsAnswerAndStaysOpen()
         {
-            Start();
+            Phone.StartWithSpots();
             var page = OpenCreation();
             Fill(page, "AirLoic", "autre@example.fr");
             Phone.Tap(Phone.Named<Image>(page, "ck_conditions"));

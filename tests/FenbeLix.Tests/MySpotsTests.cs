@@ -12,7 +12,7 @@ namespace FenbeLix.Tests
         /// <summary>Starts with the spots, signs in as pilote1 through the menu and opens a menu entry.</summary>
         static ListView SignInAndOpen<T>(string entry) where T : Page
         {
-            AccountTests.Start();
+            Phone.StartWithSpots();
             return SignInAndOpenOnly<T>(entry);
         }
 
@@ -138,7 +138,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void MyFavouritesSkipsTheSpotsNotStoredOnThePhone()
         {
-            AccountTests.Start();
+            Phone.StartWithSpots();
             var gone = Phone.Store.Pilot(1).favorites[0];
             POI.Select(gone).Delete();
             var list = SignInAndOpenOnly<MesFavoris>("Mes spots favoris");
