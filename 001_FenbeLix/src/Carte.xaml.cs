@@ -407,7 +407,7 @@ namespace FenbeLix
             MessagingCenter.Subscribe<Parametres, string>(this, "style", (sender, arg) =>
             {
                 // traitement du chargement
-                map.MapStyle = MapStyle.FromJson(arg);
+                map.MapStyle = MapStyle.FromJson(JsonHelper.Load(arg));
             });
 
             // sélection d'un pin
@@ -473,8 +473,6 @@ namespace FenbeLix
                 // rajout si besoin
                 if (pn == null)
                 {
-                    // Pins added here are not followed by a new call to map.Cluster(), unlike
-                    // MajPois.
                     map.Pins.Add(AddPin(poi));
                 }
                 else
@@ -485,6 +483,8 @@ namespace FenbeLix
                     pn.Tag = poi.reference;
                 }
             }
+
+            map.Cluster();
         }
 
         // changement de position de la carte
