@@ -1,7 +1,8 @@
 // Stand-in for the Xamarin.Forms Android platform (Xamarin.Forms.Platform.Android, not served by NuGet): a phone's
 // screen with no drawing. It keeps track of the pages on screen (main page, flyout and detail, navigation and modal
 // stacks, popups), sends them Appearing/Disappearing as the phone would, prints each page that comes on screen, and
-// prints and answers the alerts, action sheets and prompts.
+// prints and answers the alerts, action sheets and prompts. Like the image renderer, an image on screen loads the
+// stream source it is given.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -219,6 +220,7 @@ namespace Xamarin.Forms.Platform.StandIn
                             page.IsPlatformEnabled = true;
                             if (!IsContainer(page))
                             {
+                                WatchImages(page);
                                 Shown.Add(page);
                                 string name = page.GetType().Name;
                                 Console.WriteLine("[page] " + name + (string.IsNullOrEmpty(page.Title) || page.Title == name ? "" : " \"" + page.Title + "\""));
@@ -233,6 +235,38 @@ namespace Xamarin.Forms.Platform.StandIn
                 {
                     refreshing = false;
                 }
+            }
+        }
+
+        static void WatchImages(Element element)
+        {
+            if (element is Image image)
+            {
+                image.PropertyChanged -= OnImageChanged;
+                image.PropertyChanged += OnImageChanged;
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                WatchImages(child);
+        }
+
+        // A new stream source is opened (its factory runs), IsLoading telling while it loads.
+        static async void OnImageChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var image = (Image)sender;
+            if (e.PropertyName != Image.SourceProperty.PropertyName || !(image.Source is IStreamImageSource source))
+                return;
+            ((IImageController)image).SetIsLoading(true);
+            try
+            {
+                using (await source.GetStreamAsync()) { }
+            }
+            catch (Exception)
+            {
+                // as on the phone, an image that fails to load stays blank
+            }
+            finally
+            {
+                ((IImageController)image).SetIsLoading(false);
             }
         }
 
