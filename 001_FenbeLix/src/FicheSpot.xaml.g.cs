@@ -15,7 +15,15 @@ namespace FenbeLix {
         private global::Xamarin.Forms.ListView lsCom;
         
         private global::Xamarin.Forms.DataTemplate CreatePhotoTemplate() {
-            return new global::Xamarin.Forms.DataTemplate(() => new global::FenbeLix.Photos());
+            // The items are the other photos' URLs (UrlAutresPhoto): each is shown and zoomed like the main photo.
+            return new global::Xamarin.Forms.DataTemplate(() => {
+                CachedImage photo = new CachedImage { Aspect = Aspect.AspectFill };
+                photo.SetBinding(CachedImage.SourceProperty, ".");
+                TapGestureRecognizer zoomTap = new TapGestureRecognizer();
+                zoomTap.Tapped += Zoom_Tapped;
+                photo.GestureRecognizers.Add(zoomTap);
+                return photo;
+            });
         }
         
         private global::Xamarin.Forms.DataTemplate CreateCommentTemplate() {
@@ -276,6 +284,7 @@ namespace FenbeLix {
             }
 
             AddAction("\uEC5F", Meteo_Clicked, "PrimaryCircleActionButtonStyle");
+            AddAction("\uEE23", KP_Clicked, "PrimaryCircleActionButtonStyle");
             AddAction("\uE96B", Itineraire_Clicked, "PrimaryCircleActionButtonStyle");
             AddAction("\uEB1C", Favoris_Clicked, "PrimaryCircleActionButtonStyle");
             AddAction("\uE9AD", Partager_Clicked, "PrimaryCircleActionButtonStyle");
