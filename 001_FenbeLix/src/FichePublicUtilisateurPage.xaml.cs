@@ -10,9 +10,6 @@ namespace FenbeLix
         public FichePublicUtilisateurPage()
         {
             InitializeComponent();
-            // Hidden until data arrives; the XAML binds IsVisible to IsMe, so once BindingContext
-            // is set the binding decides visibility instead.
-            badge.IsVisible = false;
         }
         public FichePublicUtilisateurPage(string pseudo) : this()
         {
