@@ -21,6 +21,8 @@ namespace FenbeLix.Example
                 DependencyService.Register<IPdfRasterizer, PdfRasterizer>();
                 DependencyService.Register<IAppSettingsHelper, AppSettingsHelper>();
             }
+            // The phone gives the app its documents folder (Materiels and Documents keep their files there).
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments, System.Environment.SpecialFolderOption.Create);
             var app = new App();
             PhoneScreen.LoadApplication(app);
             return app;
