@@ -38,7 +38,7 @@ namespace FenbeLix.Droid
             // base renderer.
             if (e.PropertyName == "AdUnitId")
             {
-                Control.AdUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
+                Control.AdUnitId = Element.AdUnitId;
             }
         }
 
@@ -47,7 +47,7 @@ namespace FenbeLix.Droid
             AdView adView = new AdView(Context)
             {
                 AdSize = AdSize.SmartBanner,
-                AdUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX"
+                AdUnitId = Element.AdUnitId
             };
 
             var requestbuilder = new AdRequest.Builder();
