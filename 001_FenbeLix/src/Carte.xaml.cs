@@ -407,7 +407,7 @@ namespace FenbeLix
             MessagingCenter.Subscribe<Parametres, string>(this, "style", (sender, arg) =>
             {
                 // traitement du chargement
-                map.MapStyle = MapStyle.FromJson(arg);
+                map.MapStyle = MapStyle.FromJson(JsonHelper.Load(arg));
             });
 
             // sélection d'un pin
