@@ -33,7 +33,7 @@ namespace FenbeLix
 
         public static int CacheImage
         {
-            // The default is 30. The unit depends on the callers.
+            // The default is 30 days.
             get => Preferences.Get(KEY_CACHE_IMAGE, (int)30);
             set => Preferences.Set(KEY_CACHE_IMAGE, value);
         }
