@@ -44,7 +44,7 @@ namespace FenbeLix.Tests
         [Fact]
         public void TheImageCacheDaysAreTheDiskCacheDurationFromTheStart()
         {
-            Phone.Start();
+            Phone.StartWithSpots();
             Settings.CacheImage = 12;
             Phone.Start(fresh: false);
             Assert.Equal(TimeSpan.FromDays(12), ImageService.Instance.Config.DiskCacheDuration);
