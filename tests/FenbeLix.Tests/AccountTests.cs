@@ -22,11 +22,7 @@ namespace FenbeLix.Tests
         /// <summary>Signs in through the menu's Login page; returns the greeting.</summary>
         static string SignIn(string pseudo, string password)
         {
-            var login = OpenLogin();
-            Type(login, "pseudo", pseudo);
-            Type(login, "passe", password);
-            Phone.Click(login, "Connexion");
-            return Phone.Message().message;
+            return Phone.SignIn(OpenLogin(), pseudo, password).message;
         }
 
         [Fact]

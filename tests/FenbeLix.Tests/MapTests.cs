@@ -263,11 +263,7 @@ namespace FenbeLix.Tests
             {
                 PhoneScreen.Answer = d => d.Buttons.Contains("Me connecter") ? "Me connecter" : PhoneScreen.DefaultAnswer(d);
                 Press(carte, "plus");
-                var login = Phone.Wait<Login>();
-                Phone.Named<Entry>(login, "pseudo").Text = "pilote1";
-                Phone.Named<Entry>(login, "passe").Text = "motdepasse1";
-                Phone.Click(login, "Connexion");
-                Phone.Message();
+                Phone.SignIn(Phone.Wait<Login>(), "pilote1", "motdepasse1");
                 Phone.Wait<Carte>();
                 Settles();
 

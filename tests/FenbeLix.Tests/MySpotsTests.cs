@@ -18,13 +18,7 @@ namespace FenbeLix.Tests
 
         static ListView SignInAndOpenOnly<T>(string entry) where T : Page
         {
-            Phone.Menu("Me connecter");
-            var login = Phone.Wait<Login>();
-            Phone.Named<Entry>(login, "pseudo").Text = "pilote1";
-            Phone.Named<Entry>(login, "passe").Text = "motdepasse1";
-            Phone.Click(login, "Connexion");
-            Phone.Message();
-            Phone.Wait<Carte>();
+            Phone.SignIn("pilote1", "motdepasse1");
             Phone.Menu(entry);
             return Phone.Named<ListView>(Phone.Wait<T>(), "ls");
         }

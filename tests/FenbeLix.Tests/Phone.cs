@@ -110,6 +110,23 @@ namespace FenbeLix.Tests
             return message;
         }
 
+        /// <summary>Signs in on the Login page as a user would; returns the app's answer.</summary>
+        public static Dialog.Message SignIn(Login login, string pseudo, string password)
+        {
+            Named<Entry>(login, "pseudo").Text = pseudo;
+            Named<Entry>(login, "passe").Text = password;
+            Click(login, "Connexion");
+            return Message();
+        }
+
+        /// <summary>Signs in through the menu's "Me connecter", back to the map.</summary>
+        public static void SignIn(string pseudo, string password)
+        {
+            Menu("Me connecter");
+            SignIn(Wait<Login>(), pseudo, password);
+            Wait<Carte>();
+        }
+
         /// <summary>The alerts, action sheets and prompts shown by the platform.</summary>
         public static List<Xamarin.Forms.Platform.StandIn.Dialog> Alerts
         {

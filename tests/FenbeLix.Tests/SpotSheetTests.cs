@@ -32,17 +32,6 @@ namespace FenbeLix.Tests
             return sheet;
         }
 
-        static void SignIn(string pseudo, string passe)
-        {
-            Phone.Menu("Me connecter");
-            var login = Phone.Wait<Login>();
-            Phone.Named<Entry>(login, "pseudo").Text = pseudo;
-            Phone.Named<Entry>(login, "passe").Text = passe;
-            Phone.Click(login, "Connexion");
-            Phone.Message();
-            Phone.Until(() => Phone.Current is Carte, "back on the map, signed in");
-        }
-
         static bool Opened(string line)
         {
             lock (StandIn.Opened) return StandIn.Opened.Contains(line);
@@ -197,7 +186,7 @@ namespace FenbeLix.Tests
         public void FavouritesAddsTheSpotForTheSignedInPilot()
         {
             Phone.StartWithSpots();
-            SignIn("pilote1", "motdepasse1");
+            Phone.SignIn("pilote1", "motdepasse1");
             var sheet = Open(1);
             try
             {
@@ -250,7 +239,7 @@ namespace FenbeLix.Tests
         public void AddCommentChecksTheTextPostsItAndTheSheetShowsItNextTime()
         {
             Phone.StartWithSpots();
-            SignIn("pilote1", "motdepasse1");
+            Phone.SignIn("pilote1", "motdepasse1");
             var spot = Phone.Store.Spot(4);
             var sheet = Open(4);
             try
@@ -281,7 +270,7 @@ namespace FenbeLix.Tests
         public void ReportIsPrefilledForTheSignedInPilotAndPostedToContact()
         {
             Phone.StartWithSpots();
-            SignIn("pilote1", "motdepasse1");
+            Phone.SignIn("pilote1", "motdepasse1");
             var sheet = Open(1);
             Phone.Click(sheet, "\uED25");
             var page = Phone.Wait<SpotInterdit>();
@@ -374,7 +363,7 @@ namespace FenbeLix.Tests
         public void MyProfileShowsTheSignedInPilot()
         {
             Phone.StartWithSpots();
-            SignIn("pilote1", "motdepasse1");
+            Phone.SignIn("pilote1", "motdepasse1");
             Phone.Menu("Mon profil");
             var page = Phone.Wait<FichePublicUtilisateurPage>();
             Phone.Until(() => page.BindingContext is MEMBRE, "the member's data is shown");
