@@ -167,7 +167,7 @@ namespace FenbeLix
                 switch (type_spot)
                 {
                     case tTypeSpot.MONTAGNE:
-                        return "Montage";
+                        return "Montagne";
                     case tTypeSpot.EAU:
                         return "Eau";
                     case tTypeSpot.INSOLITE:

@@ -149,7 +149,7 @@ namespace FenbeLix.Tests
             var carte = OnMap();
             var map = MapOf(carte);
             var info = Phone.Named<InfoSpot>(carte, "info");
-            Spot first = Phone.Store.Spots[0], second = Phone.Store.Spots[3];
+            Spot first = Phone.Store.Spots[0], second = Phone.Store.Spots[1];   // a mountain spot
             Pin pin1 = PinOf(carte, first.id), pin2 = PinOf(carte, second.id);
 
             map.SendPinClicked(pin1);
@@ -159,6 +159,7 @@ namespace FenbeLix.Tests
             Assert.Equal(("fenbelix_small.png", "fenbelix_small_select.png"), (pin1.Icon.BundleName, pin2.Icon.BundleName));
             Assert.True(info.IsVisible);
             Assert.Equal(second.id, ((POI)info.BindingContext).reference);
+            Assert.Contains("Montagne", Phone.Find<Label>(info).Select(l => l.Text));
 
             map.SendMapClicked(new Position(46.5, 2.5));
             Assert.False(info.IsVisible);
