@@ -14,6 +14,7 @@ namespace FenbeLix
         public MesDocuments()
         {
             InitializeComponent ();
+            DependencyService.Get<IPdfRasterizer>().RasterizationCacheDirectory = "/pdf";
         }
 
         /// <summary>

@@ -136,6 +136,10 @@ namespace FenbeLix.Tests
             Save(OpenFlightSheet(), "Ma fiche");
             Phone.Wait<FicheSpot>();
 
+            // A new start, as a new process: the document is on the phone, no PDF page has named the rasterizer's folder.
+            DependencyService.Get<IPdfRasterizer>().RasterizationCacheDirectory = null;
+            Phone.Start(fresh: false);
+            Phone.Wait<Carte>();
             Phone.Menu("Mes documents");
             var page = Phone.Wait<MesDocuments>();
             var list = Phone.Find<ListView>(page).First();
