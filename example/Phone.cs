@@ -12,6 +12,8 @@ namespace FenbeLix.Example
 
         public static App Start()
         {
+            // The thread that starts the app is the phone's main thread: the user's actions come on it.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(PhoneScreen.MainThread);
             if (!ready)
             {
                 ready = true;

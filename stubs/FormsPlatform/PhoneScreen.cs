@@ -2,7 +2,7 @@
 // screen with no drawing. It keeps track of the pages on screen (main page, flyout and detail, navigation and modal
 // stacks, popups), sends them Appearing/Disappearing as the phone would, prints each page that comes on screen, and
 // prints and answers the alerts, action sheets and prompts. Like the image renderer, an image on screen loads the
-// stream source it is given.
+// stream source it is given. Its main thread counts the app's work in progress (PhoneScreen.Idle).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -29,12 +29,45 @@ namespace Xamarin.Forms.Platform.StandIn
         public string Answer { get; internal set; }
     }
 
+    // The phone's main thread as the app's awaits see it: what they post back runs on the thread pool under it, and each
+    // async void method started under it (an OnAppearing, an event handler) is counted until it ends.
+    public sealed class MainThread : SynchronizationContext
+    {
+        int running;
+
+        public int Running => Volatile.Read(ref running);
+
+        public override void OperationStarted() => Interlocked.Increment(ref running);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref running);
+
+        public override void Post(SendOrPostCallback callback, object state) => ThreadPool.QueueUserWorkItem(_ => Run(() => callback(state)));
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        // Runs action on the calling thread as main-thread work.
+        public void Run(Action action)
+        {
+            var previous = Current;
+            SetSynchronizationContext(this);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SetSynchronizationContext(previous);
+            }
+        }
+    }
+
     public static class PhoneScreen
     {
         static readonly object gate = new object();
         static readonly List<Page> popups = new List<Page>();
         static readonly ConditionalWeakTable<Page, object> watched = new ConditionalWeakTable<Page, object>();
         static List<Page> visible = new List<Page>();
+        static Page current;
         static Application application;
         static bool initialized, refreshing, again;
 
@@ -48,6 +81,12 @@ namespace Xamarin.Forms.Platform.StandIn
 
         // The pages (other than navigation, flyout and tabbed containers) that came on screen since LoadApplication.
         public static readonly List<Page> Shown = new List<Page>();
+
+        // The phone's main thread; the host sets it on the thread that starts the app.
+        public static readonly MainThread MainThread = new MainThread();
+
+        // True when no work that the app started on its main thread is still running.
+        public static bool Idle => MainThread.Running == 0;
 
         // Set when the app asked to quit.
         public static bool QuitRequested { get; internal set; }
@@ -125,26 +164,29 @@ namespace Xamarin.Forms.Platform.StandIn
             }
         }
 
-        // The page the user sees: the top popup, else the top modal page or the main page, looking through
-        // navigation pages (their current page), flyout pages (the flyout when presented, else the detail) and tabs.
+        // The page the user sees, once it has appeared: the top popup, else the top modal page or the main page, looking
+        // through navigation pages (their current page), flyout pages (the flyout when presented, else the detail) and tabs.
         public static Page CurrentPage
         {
             get
             {
                 lock (gate)
-                {
-                    if (popups.Count > 0)
-                        return popups[popups.Count - 1];
-                    Page page = Root();
-                    while (true)
-                    {
-                        Page inner = page is FlyoutPage flyout ? (flyout.IsPresented ? flyout.Flyout : flyout.Detail)
-                            : (page as IPageContainer<Page>)?.CurrentPage;
-                        if (inner == null)
-                            return page;
-                        page = inner;
-                    }
-                }
+                    return current;
+            }
+        }
+
+        static Page OnTop()
+        {
+            if (popups.Count > 0)
+                return popups[popups.Count - 1];
+            Page page = Root();
+            while (true)
+            {
+                Page inner = page is FlyoutPage flyout ? (flyout.IsPresented ? flyout.Flyout : flyout.Detail)
+                    : (page as IPageContainer<Page>)?.CurrentPage;
+                if (inner == null)
+                    return page;
+                page = inner;
             }
         }
 
@@ -211,8 +253,9 @@ namespace Xamarin.Forms.Platform.StandIn
                         var gone = visible.Where(p => !now.Contains(p)).ToList();
                         var come = now.Where(p => !visible.Contains(p)).ToList();
                         visible = now;
+                        current = OnTop();
                         foreach (var page in gone)
-                            page.SendDisappearing();
+                            MainThread.Run(page.SendDisappearing);
                         foreach (var page in come)
                         {
                             Watch(page);
@@ -227,7 +270,7 @@ namespace Xamarin.Forms.Platform.StandIn
                             }
                         }
                         foreach (var page in come)
-                            page.SendAppearing();
+                            MainThread.Run(page.SendAppearing);
                     }
                     while (again);
                 }
@@ -293,6 +336,7 @@ namespace Xamarin.Forms.Platform.StandIn
                 case "Detail":
                 case "Flyout":
                 case "Master":
+                case "IsPresented":
                     Refresh();
                     break;
             }

@@ -1,6 +1,6 @@
 // Stand-in for the Xamarin.Forms Android platform (Xamarin.Forms.Platform.Android, not served by NuGet): the services
 // Device.PlatformServices gives the shared code, for a console or test process with no UI thread.
-// Main-thread work runs at once on the calling thread (IsInvokeRequired is false); timers and the animation ticker run
+// Main-thread work runs at once on the calling thread (IsInvokeRequired is false), as PhoneScreen.MainThread; timers and the animation ticker run
 // on thread-pool timers.
 using System;
 using System.IO;
@@ -31,7 +31,7 @@ namespace Xamarin.Forms.Platform.StandIn
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action) => PhoneScreen.MainThread.Run(action);
 
         public Ticker CreateTicker() => new TimerTicker();
 
