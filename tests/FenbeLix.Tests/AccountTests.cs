@@ -197,7 +197,7 @@ namespace FenbeLix.Tests
             int n = Phone.Alerts.Count;
             Phone.Click(page, "Créer mon compte");
             Assert.Equal("Ce pseudo est déjà utilisé.", Alert(page, n));
-            System.Threading.Thread.Sleep(300);
+            Phone.Idle();
             Assert.Same(page, Phone.Current);
         }
     }

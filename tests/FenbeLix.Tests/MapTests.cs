@@ -24,9 +24,6 @@ namespace FenbeLix.Tests
             return carte;
         }
 
-        /// <summary>The map came back on screen: its appearing work (a second later) must end before the next test's fresh start.</summary>
-        static void Settles() => Thread.Sleep(1500);
-
         static ClusteredMap MapOf(Carte carte) => Phone.Named<ClusteredMap>(carte, "map");
 
         static void Press(Carte carte, string name) => ((IButtonController)Phone.Named<ImageButton>(carte, name)).SendClicked();
@@ -149,7 +146,7 @@ namespace FenbeLix.Tests
             var carte = OnMap();
             var map = MapOf(carte);
             var info = Phone.Named<InfoSpot>(carte, "info");
-            Spot first = Phone.Store.Spots[0], second = Phone.Store.Spots[1];   // a mountain spot
+            Spot first = Phone.Store.Spot(1), second = Phone.Store.Spot(2);   // a mountain spot
             Pin pin1 = PinOf(carte, first.id), pin2 = PinOf(carte, second.id);
 
             map.SendPinClicked(pin1);
@@ -187,7 +184,7 @@ namespace FenbeLix.Tests
             var map = MapOf(OnMap());
             map.SendMapClicked(new Position(45.83, 1.26));   // Limoges: no zone
             map.SendMapClicked(new Position(46.0, -9.0));    // open sea: no place
-            Thread.Sleep(1000);
+            Phone.Idle();
             Assert.DoesNotContain(PhoneScreen.Shown, p => p is SimpleDialog);
         }
 
@@ -228,7 +225,7 @@ namespace FenbeLix.Tests
             var search = Phone.Wait<Search>();
             var list = Phone.Named<ListView>(search, "result");
             Phone.Named<SearchBar>(search, "localite").Text = "Gr";
-            Thread.Sleep(500);
+            Phone.Idle();
             Assert.Null(list.ItemsSource);
 
             Phone.Named<SearchBar>(search, "localite").Text = "Gren";
@@ -239,7 +236,6 @@ namespace FenbeLix.Tests
             Phone.Wait<Carte>();
             Assert.Equal(new Position(45.1885, 5.7245), MapOf(carte).CameraPosition.Target);
             Assert.Equal(14, MapOf(carte).CameraPosition.Zoom);
-            Settles();
         }
 
         static AjoutSpot AddSpotForm(Carte carte, Position target)
@@ -266,7 +262,7 @@ namespace FenbeLix.Tests
                 Press(carte, "plus");
                 Phone.SignIn(Phone.Wait<Login>(), "pilote1", "motdepasse1");
                 Phone.Wait<Carte>();
-                Settles();
+                Phone.Idle();                           // the map's return work is done before the cache delay is passed
 
                 var form = AddSpotForm(carte, new Position(45.3, 5.9));
                 Phone.Named<Entry>(form, "lieu").Text = "Lac de Paladru";
@@ -316,7 +312,6 @@ namespace FenbeLix.Tests
             Phone.Wait<Carte>();
             Assert.Equal("https://www.youtube.com/watch?v=lac", Phone.Store.SpotsAdded.Single(s => s.latitude == "45.31").video);
             lock (Phone.Store) Phone.Store.Spots.RemoveAll(s => s.lieu == "Lac");
-            Settles();
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace FenbeLix.Tests
             Choose("Modifier le spot");
             list.SelectedItem = spot;
             var page = Phone.Wait<ModifSpot>();
-            Phone.Until(() => Phone.Named<Entry>(page, "lieu").Text != null, "the spot is loaded");
+            Phone.Idle();                               // the spot is loaded into every field
             return page;
         }
 

@@ -45,6 +45,7 @@ namespace FenbeLix.Tests
             _ = Server;
             while (PopupNavigation.Instance.PopupStack.Count > 0)
                 PopupNavigation.Instance.PopAsync(false).Wait();
+            Idle();                                     // the last app's work ends before the phone is reused
             if (fresh)
             {
                 Xamarin.Essentials.Preferences.Clear();
@@ -77,6 +78,9 @@ namespace FenbeLix.Tests
 
         public static void Until(Func<bool> condition, string what, int ms = 15000) =>
             Assert.True(PhoneScreen.WaitUntil(condition, ms), what);
+
+        /// <summary>Waits until the work the app started (page appearings, handlers, downloads) has ended.</summary>
+        public static void Idle() => Until(() => PhoneScreen.Idle, "the app's work ends");
 
         /// <summary>Picks an entry of the side menu.</summary>
         public static void Menu(string name)

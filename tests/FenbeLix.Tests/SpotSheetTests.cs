@@ -15,7 +15,8 @@ namespace FenbeLix.Tests
     {
         static string Site => Phone.Server.BaseUrl();
 
-        /// <summary>Opens a spot's sheet from its map pin and the info panel; waits until the whole sheet shows it.</summary>
+        /// <summary>Opens a spot's sheet from its map pin and the info panel; waits until the whole sheet shows it
+        /// (filled: false, a sheet that fails to load: returns at the tap, before its error message).</summary>
         static FicheSpot Open(uint id, bool filled = true)
         {
             var carte = Phone.Wait<Carte>();
@@ -26,9 +27,10 @@ namespace FenbeLix.Tests
             map.SendPinClicked(map.Pins.First(p => (uint)p.Tag == id));
             Phone.Until(() => info.BindingContext != shown && (info.BindingContext as POI)?.reference == id, "the info panel shows the spot");
             Phone.Tap(info);
+            if (!filled)
+                return null;
             var sheet = Phone.Wait<FicheSpot>();
-            if (filled)
-                Phone.Until(() => Phone.Find<Label>(sheet).Last().BindingContext is POI, "the sheet shows the spot");
+            Phone.Until(() => Phone.Find<Label>(sheet).Last().BindingContext is POI, "the sheet shows the spot");
             return sheet;
         }
 
@@ -92,12 +94,12 @@ namespace FenbeLix.Tests
             lock (Phone.Store) Phone.Store.Spots.Remove(spot);
             try
             {
-                sheet = Open(2, filled: false);
+                Open(2, filled: false);
                 var message = Phone.Message();
                 Assert.Equal("Erreur Fiche spots.", message.titre);
                 Assert.StartsWith("Une erreur est intervenue : ", message.message);
                 Assert.Contains("404", message.message);
-                Assert.Null(sheet.BindingContext);
+                Assert.Null(Phone.Wait<FicheSpot>().BindingContext);
             }
             finally
             {
@@ -315,7 +317,7 @@ namespace FenbeLix.Tests
             var sheet = Open(1);
             Phone.Tap(Phone.Find<Label>(sheet).First(l => l.Text == "SkyMarie"));
             var page = Phone.Wait<FichePublicUtilisateurPage>();
-            Phone.Until(() => page.BindingContext is MEMBRE, "the member's data is shown");
+            Phone.Idle();                               // the page has filled itself from its download
             var texts = Phone.Find<Label>(page).Select(l => l.Text).ToList();
             foreach (var text in new[] { "SkyMarie", "Membre depuis le 20/03/2025", "Autel EVO Lite+", "Filtres ND", "4" })
                 Assert.Contains(text, texts);
@@ -340,7 +342,7 @@ namespace FenbeLix.Tests
             Phone.StartWithSpots();
             var sheet = Open(4);
             Phone.Tap(Phone.Find<Label>(sheet).First(l => l.Text == "ancien_pilote"));
-            System.Threading.Thread.Sleep(300);
+            Phone.Idle();
             Assert.IsType<FicheSpot>(Phone.Current);
             Back(sheet);
 
@@ -366,7 +368,7 @@ namespace FenbeLix.Tests
             Phone.SignIn("pilote1", "motdepasse1");
             Phone.Menu("Mon profil");
             var page = Phone.Wait<FichePublicUtilisateurPage>();
-            Phone.Until(() => page.BindingContext is MEMBRE, "the member's data is shown");
+            Phone.Idle();                               // the page has filled itself from its download
             Assert.Equal("pilote1", ((MEMBRE)page.BindingContext).pseudo);
             Assert.True(Phone.Named<Badge>(page, "badge").IsVisible);
             var reseau = Phone.Find<Reseau>(page).Single();

@@ -31,7 +31,7 @@ namespace FenbeLix.Tests
             Phone.Start(fresh: false);
             Phone.Wait<Carte>();
             Assert.DoesNotContain(PhoneScreen.Shown, p => p is Initialisation);
-            System.Threading.Thread.Sleep(1500);
+            Phone.Idle();                                   // the map's start work, spot refresh included, has ended
             Assert.NotEqual("Lieu modifié", POI.Select(spot.id).lieu);
 
             Settings.CacheSpot = DateTime.Now.AddHours(-Settings.DelaisCacheSpot - 1);
@@ -88,7 +88,7 @@ namespace FenbeLix.Tests
             Phone.Until(() => Variables.Location != null, "the map gives up on the location");
             Phone.Menu("Les spots autour");
             var page = Phone.Wait<SpotsAround>();
-            System.Threading.Thread.Sleep(300);
+            Phone.Idle();
             var spots = Phone.Find<ListView>(page).First().ItemsSource as ObservableCollection<POI>;
             Assert.True(spots == null || spots.Count == 0);
         }
