@@ -55,6 +55,9 @@ public class Store
     public List<string> PasswordResets = new();
     public Dictionary<string, byte[]> Images = new();   // uploaded photos and avatars by file name
 
+    // Routes that are down (last path segment, e.g. "spots.ashx"): they answer 503 Service Unavailable.
+    public HashSet<string> Unavailable = new();
+
     public static Store Load() => new()
     {
         Spots = Read<List<Spot>>("spots"), Pilots = Read<List<Pilot>>("pilots"), Places = Read<List<Place>>("places"),

@@ -24,6 +24,13 @@ public static class StubServer
         var store = Server.Store.Load();
         builder.Services.AddSingleton(store);
         var app = builder.Build();
+        app.Use(async (context, next) =>
+        {
+            bool down;
+            lock (store) down = store.Unavailable.Contains(context.Request.Path.Value.Split('/').Last());
+            if (down) context.Response.StatusCode = 503;
+            else await next();
+        });
         WebService.Map(app, store);
         Weather.Map(app, store);
         Places.Map(app, store);

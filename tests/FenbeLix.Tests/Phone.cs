@@ -39,6 +39,13 @@ namespace FenbeLix.Tests
 
         public static Store Store => Server.Store();
 
+        /// <summary>Takes a route of the stub server down (it answers 503), or with down: false back up.</summary>
+        public static void Down(string route, bool down = true)
+        {
+            lock (Store)
+                if (down) Store.Unavailable.Add(route); else Store.Unavailable.Remove(route);
+        }
+
         /// <summary>Starts the app on a fresh phone (no spots, no settings, no account), or keeps the data with fresh: false.</summary>
         public static App Start(bool fresh = true)
         {
