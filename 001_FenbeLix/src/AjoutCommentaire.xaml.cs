@@ -51,10 +51,14 @@ namespace FenbeLix
 
             string json = JsonConvert.SerializeObject(a);
 
-            await HttpUtils.PostString(Variables.URL_POST_ADD_COMMENTAIRE, json);
+            HTTP_RESPONSE post = await HttpUtils.PostString(Variables.URL_POST_ADD_COMMENTAIRE, json);
+            if (!post.result)
+            {
+                await DisplayAlert("Erreur lors de l'ajout d'un commentaire", post.message, "OK");
+                return;
+            }
 
-            // The post's result is not checked; success is judged only by whether the spot record
-            // reloads, so a failed post still shows the success alert.
+            // Once posted, the spot record is reloaded; a failed reload is shown as an error.
             HTTP_RESPONSE response = await HttpUtils.LoadString(string.Format(Variables.URL_SPOT, poi.reference), "Chargement en cours...");
 
             if (!response.result)

@@ -398,7 +398,8 @@ namespace FenbeLix
            bFindLocation = true;
 
             // MoveToRegion triggers CameraIdled, which resets bFindLocation to false again.
-            map.MoveToRegion(MapSpan.FromCenterAndRadius(map.Region.FarLeft, Distance.FromKilometers(Settings.Autour)), true);
+            if (Variables.Location != null)
+                map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Variables.Location.Latitude, Variables.Location.Longitude), Distance.FromKilometers(Settings.Autour)), true);
         }
 
         private void SetMessagingCenter()
@@ -534,14 +535,16 @@ namespace FenbeLix
 
         private void SetCarte(string choix )
         {
-            // A choice that matches no case, such as null when the action sheet is dismissed,
-            // leaves MapType.None and is still saved to Settings.TypeMap.
+            // A choice that matches no case leaves MapType.None and is still saved to
+            // Settings.TypeMap.
             MapType mt = MapType.None;
 
             switch(choix)
             {
-                // Cancel returns before saving, so the stored map type is left unchanged.
+                // Cancel, or the action sheet dismissed (null), returns before saving, so the
+                // stored map type is left unchanged.
                 case "Annuler":
+                case null:
                     return;
 
                 case "Carte routière":

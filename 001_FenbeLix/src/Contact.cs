@@ -49,7 +49,12 @@ namespace FenbeLix
             });
             var resp = await HttpUtils.PostString(Variables.URL_POST_CONTACT, json);
 
-            // The confirmation is shown and the page closed whatever the post returns.
+            // A failed post keeps the page open with the request, so the user can send it again.
+            if (!resp.result)
+            {
+                await DisplayAlert("Erreur lors de l'envoi", resp.message, "OK");
+                return;
+            }
             await DisplayAlert("FenbeLix", "Nous avons pris en compte votre demande. Nous reviendrons vers vous dans les meilleurs délais.", "OK");
             await Navigation.PopModalAsync();
         }

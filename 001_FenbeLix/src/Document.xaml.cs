@@ -163,6 +163,9 @@ namespace FenbeLix
 
         async void Save_Clicked(object sender,EventArgs e)
         {
+            // Nothing was rendered (failed download or rasterization): there is nothing to save.
+            if (document == null)
+                return;
             var libelle = await DisplayPromptAsync("Sauvegarder le document","Libellé","Enregistrer","Annuler",null,25,null,this.Title);
             // A cancelled or empty prompt saves nothing and keeps the page open.
             if (StringUtils.IsNotEmpty(libelle))

@@ -43,9 +43,8 @@ namespace FenbeLix
         }
 
         /// <summary>
-        /// Values without a member, such as combined or out-of-range numbers, give an empty string.
-        /// A member with no Display attribute makes [0] throw, because GetCustomAttributes returns
-        /// an empty array rather than null.
+        /// Values without a member, such as combined or out-of-range numbers, and members with no
+        /// Display attribute give an empty string.
         /// </summary>
         public static string GetDisplayValue(T value)
         {
@@ -53,7 +52,7 @@ namespace FenbeLix
             if (fieldInfo == null)
                 return string.Empty;
             var descriptionAttributes = fieldInfo.GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.DisplayAttribute), false) as DisplayAttribute[];
-            if (descriptionAttributes == null) return string.Empty;
+            if (descriptionAttributes == null || descriptionAttributes.Length == 0) return string.Empty;
             return descriptionAttributes[0].Name;
         }
 

@@ -114,6 +114,11 @@ namespace FenbeLix
             } else
             {
                 HTTP_RESPONSE resp = await HttpUtils.LoadString(string.Format(Variables.URL_ADD_FAVORI, Settings.PseudoID, poi.reference), "Chargement en cours...");
+                if (!resp.result)
+                {
+                    await Dialog.ShowMessage("Ajouter aux favoris", resp.message, "OK");
+                    return;
+                }
                 RESPONSE r = JsonConvert.DeserializeObject<RESPONSE>(resp.message);
                 await Dialog.ShowMessage("Ajouter aux favoris", r.message, "OK");
             }

@@ -175,9 +175,9 @@ namespace FenbeLix
         /// </summary>
         public static readonly string URL_SPOT = WS + "fiche-spot.ashx?id={0}";
         /// <summary>
-        /// URL Get Spot
+        /// URL Get Mot de passe oublié
         /// </summary>
-        public static readonly string URL_OUBLI = WS + "fiche-spot.ashx?id={0}";
+        public static readonly string URL_OUBLI = WS + "oubli.ashx?email={0}";
         /// <summary>
         /// URL Get Fiche Membre
         /// </summary>

@@ -41,8 +41,8 @@ namespace FenbeLix
                 // Decompression is handled by the handler; this header asks the server for gzip
                 // explicitly.
                 client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip"));
-                // A timeout surfaces as TaskCanceledException, which the catch blocks below do not
-                // handle.
+                // A timeout surfaces as TaskCanceledException, which the catch blocks below
+                // report as an error like a failed request.
                 client.Timeout = TimeSpan.FromSeconds(60);
             }
         }
@@ -81,7 +81,7 @@ namespace FenbeLix
                     response.message = await repCls.Content.ReadAsStringAsync();
                     response.result = true;
                 }
-                catch (HttpRequestException exp)
+                catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)
                 {
                     response.message = "Une erreur est intervenue : " + exp.Message;
                 }
@@ -117,7 +117,7 @@ namespace FenbeLix
                     response.buffer = await repCls.Content.ReadAsByteArrayAsync();
                     response.result = true;
                 }
-                catch (HttpRequestException exp)
+                catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)
                 {
                     response.message = "Une erreur est intervenue : " + exp.Message;
                 }
@@ -156,7 +156,7 @@ namespace FenbeLix
                     response.message = await repCls.Content.ReadAsStringAsync();
                     response.result = true;
                 }
-                catch (HttpRequestException exp)
+                catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)
                 {
                     response.message = "Une erreur est intervenue : " + exp.Message;
                 }

@@ -24,7 +24,7 @@ namespace FenbeLix
             Indicator.Start();
             // Pins load before the menu entry is chosen, so the opened page finds them ready.
             await POI.InitPins();
-            System.Threading.Thread.Sleep(2000);
+            await System.Threading.Tasks.Task.Delay(2000);
             // Requires the two-argument constructor; with the parameterless one, menu stays null
             // here.
             menu.MainMenuSelectedItem = me;

@@ -126,9 +126,11 @@ namespace FenbeLix
                             carte = navpae;
                         }
                     }
+                    // A modal entry closes back to the screen under it, which stays current.
                     // Setting select_menu back to null leaves the menu with no highlighted entry
                     // once navigation is done.
-                    this.courant = select_menu;
+                    if (select_menu.IsModal != true)
+                        this.courant = select_menu;
                     select_menu = null;
                 }
             }

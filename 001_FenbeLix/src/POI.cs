@@ -418,7 +418,9 @@ namespace FenbeLix
             // it fail, which is why ForceUpdate clears the table first.
             List<POI> update = await GetUpdate("Ajout des spots...");
             Variables.db.InsertAll(update, true);
-            Settings.CacheSpot = DateTime.Now;
+            // A failed fetch gives no spots and leaves the cache date, so the next call retries.
+            if (update.Count > 0)
+                Settings.CacheSpot = DateTime.Now;
         }
 
         /// <summary>
@@ -442,8 +444,12 @@ namespace FenbeLix
         /// </summary>
         public static async Task ForceUpdate()
         {
+            // The spots are fetched first: a failed fetch gives none and the cached ones stay.
+            List<POI> update = await GetUpdate("Ajout des spots...");
+            if (update.Count == 0)
+                return;
             Variables.db.DeleteAll<POI>();
-            await InitPins();
+            Variables.db.InsertAll(update, true);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace FenbeLix
                                        "Japon",
                                        "France",
                                        "Luxembourg",
-                                       "Nouvelle-Zélande",
+                                       "Nouvelle Zélande",
                                        "Norvège",
                                        "Pays-Bas",
                                        "Philippines",

@@ -62,9 +62,13 @@ namespace FenbeLix
                 email = email.Text,
                 nom = nom.Text
             });
-            // The response is not checked; the confirmation and close follow once the post
-            // completes.
-            await HttpUtils.PostString(Variables.URL_POST_CONTACT, json);
+            // A failed post keeps the page open with the request, so the user can send it again.
+            HTTP_RESPONSE resp = await HttpUtils.PostString(Variables.URL_POST_CONTACT, json);
+            if (!resp.result)
+            {
+                await DisplayAlert("Erreur lors de l'envoi", resp.message, "OK");
+                return;
+            }
             await DisplayAlert("FenbeLix", "Nous avons pris en compte votre demande. Nous reviendrons vers vous dans les meilleurs délais.", "OK");
             await Navigation.PopModalAsync();
         }

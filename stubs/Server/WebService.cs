@@ -34,7 +34,6 @@ static class WebService
         Get("fiche-spot.ashx", r =>
         {
             string id = Q(r, "id").Trim();
-            if (id.Contains('@')) return Forgotten(s, id.Replace(' ', '+'));   // OubliePasse sends the email here
             var x = SpotOf(id);
             if (x == null) return uint.TryParse(id, out _) ? Results.NotFound() : Results.Text("");
             x.vues++;
@@ -45,6 +44,7 @@ static class WebService
                 kps = Enumerable.Range(0, 6).Select(d => Day(DateTime.Today.AddDays(d))).Select(d => new { date = d, indice = (double)s.KpOf(d) }).ToList(),
             });
         });
+        Get("oubli.ashx", r => Forgotten(s, Q(r, "email").Replace(' ', '+')));
         Get("fiche-membre.ashx", r => s.Pilot(Q(r, "id")) is Pilot p ? StubServer.Ok(Member(s, r, p)) : Results.NotFound());
         Get("profil.ashx", r =>
         {

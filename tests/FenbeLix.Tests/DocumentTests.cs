@@ -102,7 +102,11 @@ namespace FenbeLix.Tests
                 MeteoTests.Action((FicheSpot)Phone.Current, "\uEE95");
                 var message = Phone.Message();
                 Assert.Equal("Erreur au chargement", message.titre);
-                Assert.Equal("", Shown((Document)Phone.Current));
+                var page = (Document)Phone.Current;
+                Assert.Equal("", Shown(page));
+                Save(page, "Fiche absente");               // nothing to save: the page stays as it is
+                Phone.Idle();
+                Assert.Same(page, Phone.Current);
             }
             finally
             {

@@ -87,11 +87,14 @@ namespace FenbeLix.Tests
             Phone.Until(() => MapOf(carte).MapType == MapType.Satellite, "the map turns to satellite");
             Assert.Equal("Carte satellite", Settings.TypeMap);
 
-            answer = "Annuler";
-            Press(carte, "layers");
-            Phone.Until(() => Phone.Alerts.Count(a => a.Kind == "actionsheet") == 2, "the sheet is answered");
-            Assert.Equal(MapType.Satellite, MapOf(carte).MapType);
-            Assert.Equal("Carte satellite", Settings.TypeMap);
+            foreach (var cancel in new[] { "Annuler", null })   // the cancel button, or the sheet dismissed
+            {
+                answer = cancel;
+                Press(carte, "layers");
+                Phone.Idle();
+                Assert.Equal(MapType.Satellite, MapOf(carte).MapType);
+                Assert.Equal("Carte satellite", Settings.TypeMap);
+            }
 
             Assert.Equal(MapType.Satellite, MapOf(OnMap(fresh: false)).MapType);
         }
@@ -206,7 +209,11 @@ namespace FenbeLix.Tests
                 Environment.SetEnvironmentVariable("FENBELIX_LOCATION", "45.9,6.12");
                 var map = MapOf(OnMap());
                 Phone.Until(() => map.UiSettings.MyLocationButtonEnabled && Variables.Location?.Latitude == 45.9, "the pilot is located");
+                var targets = new List<Position>();
+                map.CameraIdled += (sender, e) => targets.Add(e.Position.Target);
                 map.SendMyLocationClicked();
+                Assert.NotEmpty(targets);
+                Assert.All(targets, target => Assert.Equal(new Position(45.9, 6.12), target));   // straight to the pilot
                 Assert.Equal(new Position(45.9, 6.12), map.CameraPosition.Target);
                 Assert.Equal(Math.Round(map.CameraPosition.Zoom), map.CameraPosition.Zoom);
             }

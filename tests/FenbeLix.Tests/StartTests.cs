@@ -21,6 +21,28 @@ namespace FenbeLix.Tests
         }
 
         [Fact]
+        public void AFailedFirstDownloadIsTriedAgainWhenTheMapNextAppears()
+        {
+            Phone.Down("spots.ashx");
+            try
+            {
+                Phone.Start();
+                Phone.Wait<Carte>();
+                Phone.Idle();
+                Assert.Equal(0, POI.NbSpots);
+            }
+            finally
+            {
+                Phone.Down("spots.ashx", false);
+            }
+            var map = Phone.Named<Xamarin.Forms.GoogleMaps.Map>(Phone.Current, "map");
+            Phone.Menu("Paramètres");
+            Phone.Wait<Parametres>();
+            Phone.Menu("Carte");
+            Phone.Until(() => map.Pins.Count == Phone.Store.Spots.Count, "the spots are fetched and pinned");
+        }
+
+        [Fact]
         public void SecondStartShowsTheMapAtOnceAndFetchesOnlyOnceTheDelayHasPassed()
         {
             Phone.StartWithSpots();
