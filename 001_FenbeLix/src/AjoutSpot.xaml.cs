@@ -74,7 +74,8 @@ namespace FenbeLix
             {
                 var stream = file.GetStream();
                 MemoryStream m = new MemoryStream();
-                file.GetStream().CopyTo(m);                 
+                using (var copie = file.GetStream())
+                    copie.CopyTo(m);
                 buffer = m.ToArray();
                 file.Dispose();
                 return stream;

@@ -151,17 +151,17 @@ namespace FenbeLix
 
             // proposition d'évaluation
             if (Settings.Utilisation == 20) {
+                bool noter = true;
 
                 // pas pour l'iphone
                 if (DeviceInfo.Platform == DevicePlatform.Android) {
 
                     // On Android the user is asked first; on other platforms the store page opens
-                    // without asking.
-                    if (!await DisplayAlert("Evaluer FenbeLix", "Voulez-vous noter l'application ?", "Oui", "Non")) {
-                        return;
-                    }
+                    // without asking. A refusal skips the store page, not the location below.
+                    noter = await DisplayAlert("Evaluer FenbeLix", "Voulez-vous noter l'application ?", "Oui", "Non");
                 }
-                CrossStoreReview.Current.OpenStoreListing(AppInfo.PackageName);
+                if (noter)
+                    CrossStoreReview.Current.OpenStoreListing(AppInfo.PackageName);
             }
 
             // demande la localisation

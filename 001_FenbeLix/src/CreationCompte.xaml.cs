@@ -172,9 +172,8 @@ namespace FenbeLix
             if (rEmail.IsMatch(email.Text) == false)
                 return "L'email est incorrect";
 
-            // IsMatch looks for a substring, so this passes whenever the text contains eight
-            // consecutive ASCII letters or digits anywhere. For example, "ab12cd34!" passes.
-            Regex rPass = new Regex("[A-Za-z0-9]{8,}");
+            // Any eight characters or more pass, symbols included; for example "a-b-c-d!" passes.
+            Regex rPass = new Regex(".{8,}");
             if (rPass.IsMatch(pass.Text) == false)
                 return "Le mot de passe doit faire au moins 8 caractères.";
 
@@ -208,10 +207,13 @@ namespace FenbeLix
             // the bytes.
             avatar_extension = Path.GetExtension(file.Path);
 
-            var stream = file.GetStream();
-            MemoryStream ms = new MemoryStream();
-            stream.CopyTo(ms);
-            avatar = ms.ToArray();
+            using (var stream = file.GetStream())
+            using (MemoryStream ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                avatar = ms.ToArray();
+            }
+            file.Dispose();
 
             // The dimmed button is the only on-screen sign that an avatar has been chosen.
             btavatar.Opacity = .3;

@@ -134,7 +134,12 @@ namespace FenbeLix
 
         private async void Like_Clicked(Object sender, EventArgs e)
         {
-            await HttpUtils.LoadString(string.Format(Variables.URL_RATING_SPOT, poi.reference), "Chargement en cours...");
+            HTTP_RESPONSE resp = await HttpUtils.LoadString(string.Format(Variables.URL_RATING_SPOT, poi.reference), "Chargement en cours...");
+            if (!resp.result)
+            {
+                await Dialog.ShowMessage("J'aime ce spot", resp.message, "OK");
+                return;
+            }
             poi.evaluation++;
             poi.Update();
 

@@ -54,9 +54,13 @@ namespace FenbeLix
             }).FirstOrDefault();
 
             string rm_url = string.Format(Variables.URL_REMOVE_FAVORI, Settings.PseudoID, tb.reference);
-            // The row is removed whether or not the server call succeeds, because the result is
-            // not checked.
-            await HttpUtils.LoadString(rm_url, "Chargement en cours...");
+            // The row is removed only once the server has removed the favourite.
+            var resp = await HttpUtils.LoadString(rm_url, "Chargement en cours...");
+            if (resp.result == false)
+            {
+                await Dialog.ShowMessage("Erreur suppression favori.", resp.message, "OK");
+                return;
+            }
 
             coll.Remove(tb);
         }

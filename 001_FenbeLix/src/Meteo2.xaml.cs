@@ -142,10 +142,9 @@ namespace FenbeLix
         private string DirectionVent(int d)
         {
             int n = d % 360;            
-            // n/45 is integer division, so the rounding never changes it; 0–44 degrees gives 0 and
-            // 315–359 gives 7, always a valid index into pictos. A negative degree would give a
-            // negative index.
-            n = (int)Math.Round((double)(n/45),0);            
+            // Rounded to the nearest of the eight sectors: 0–22 degrees gives 0, 23–67 gives 1, and
+            // 338–359 wraps back to 0. A negative degree would give a negative index.
+            n = (int)Math.Round(n / 45.0, 0) % 8;
             return pictos[n];
         }
               

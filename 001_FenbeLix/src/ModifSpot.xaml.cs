@@ -113,7 +113,8 @@ namespace FenbeLix
 
                 // A second stream is opened so the copy for upload does not consume the one handed
                 // back to the Image for display.
-                file.GetStream().CopyTo(memStream);
+                using (Stream copie = file.GetStream())
+                    copie.CopyTo(memStream);
 
                 buffer = memStream.ToArray();
 

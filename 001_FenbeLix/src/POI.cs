@@ -257,7 +257,8 @@ namespace FenbeLix
                     foreach(string cmt in cmts)
                     {
                         if (cmt.IsEmpty()) continue;
-                        string[] champs = cmt.Split('#');
+                        // The text is the last field and may itself hold a '#'.
+                        string[] champs = cmt.Split(new[] { '#' }, 4);
                         COMMENTAIRE cmtr = new COMMENTAIRE
                         {
                             date = champs[0],
