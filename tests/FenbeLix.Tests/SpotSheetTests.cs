@@ -262,7 +262,7 @@ namespace FenbeLix.Tests
                 Phone.Named<Editor>(page, "commentaire").Text = "Belle vue sur le pont.";
                 Phone.Down("add-commentaire.ashx");
                 Phone.Click(page, "Ajouter");
-                Phone.Until(() => LastAlert()?.Contains("503") == true, "the failed post is shown");
+                Phone.Until(() => Phone.Alerts.Any(a => a.Page == page && a.Message.Contains("503")), "the failed post is shown");
                 Phone.Idle();
                 Assert.Same(page, Phone.Current);
                 Phone.Down("add-commentaire.ashx", false);
