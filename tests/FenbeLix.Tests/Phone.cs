@@ -39,11 +39,18 @@ namespace FenbeLix.Tests
 
         public static Store Store => Server.Store();
 
-        /// <summary>Takes a route of the stub server down (it answers 503), or with down: false back up.</summary>
-        public static void Down(string route, bool down = true)
+        /// <summary>Takes a route of the stub server down (it answers 503) until the result is disposed.</summary>
+        public static IDisposable Down(string route)
         {
-            lock (Store)
-                if (down) Store.Unavailable.Add(route); else Store.Unavailable.Remove(route);
+            lock (Store) Store.Unavailable.Add(route);
+            return new Up(route);
+        }
+
+        sealed class Up : IDisposable
+        {
+            readonly string route;
+            public Up(string route) => this.route = route;
+            public void Dispose() { lock (Store) Store.Unavailable.Remove(route); }
         }
 
         /// <summary>Starts the app on a fresh phone (no spots, no settings, no account), or keeps the data with fresh: false.</summary>

@@ -73,17 +73,12 @@ namespace FenbeLix.Tests
             Assert.Equal((Phone.Store.Spots.Count - 1).ToString(), Text(page, "nb_spots"));
             Assert.Equal("02/01/2024 03:04", Text(page, "maj"));
 
-            Phone.Down("spots.ashx");                   // a failed update keeps the stored spots
-            try
+            using (Phone.Down("spots.ashx"))            // a failed update keeps the stored spots
             {
                 Click(page, "Forcer la mise à jour");
                 Phone.Idle();
                 Assert.Equal(Phone.Store.Spots.Count - 1, POI.NbSpots);
                 Assert.Equal("02/01/2024 03:04", Text(page, "maj"));
-            }
-            finally
-            {
-                Phone.Down("spots.ashx", false);
             }
 
             Click(page, "Forcer la mise à jour");
@@ -114,17 +109,12 @@ namespace FenbeLix.Tests
             var page = Phone.Wait<Contact>();
             Assert.Equal(("pilote1", "pilote1@example.fr"), (Phone.Named<Entry>(page, "nom").Text, Phone.Named<Entry>(page, "email").Text));
             Phone.Named<Editor>(page, "demande").Text = "Zone interdite à ajouter près de Lyon.";
-            Phone.Down("contact.ashx");                 // a failed post keeps the page and its request
-            try
+            using (Phone.Down("contact.ashx"))          // a failed post keeps the page and its request
             {
                 Phone.Click(page, "Envoyer");
                 Phone.Until(() => Phone.Alerts.Any(a => a.Page == page && a.Message.Contains("503")), "the failed post is shown");
                 Phone.Idle();
                 Assert.Same(page, Phone.Current);
-            }
-            finally
-            {
-                Phone.Down("contact.ashx", false);
             }
             Phone.Click(page, "Envoyer");
 

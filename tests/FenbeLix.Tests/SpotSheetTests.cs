@@ -192,11 +192,12 @@ namespace FenbeLix.Tests
             var sheet = Open(1);
             try
             {
-                Phone.Down("add-my-favorite.ashx");
-                Phone.Click(sheet, "\uEB1C");
-                Assert.Contains("503", Phone.Message().message);
+                using (Phone.Down("add-my-favorite.ashx"))
+                {
+                    Phone.Click(sheet, "\uEB1C");
+                    Assert.Contains("503", Phone.Message().message);
+                }
                 Assert.DoesNotContain(1u, Phone.Store.Pilot(1).favorites);
-                Phone.Down("add-my-favorite.ashx", false);
 
                 Phone.Click(sheet, "\uEB1C");
                 var message = Phone.Message();
@@ -206,7 +207,6 @@ namespace FenbeLix.Tests
             }
             finally
             {
-                Phone.Down("add-my-favorite.ashx", false);
                 lock (Phone.Store) Phone.Store.Pilot(1).favorites.Remove(1);
             }
         }
@@ -260,12 +260,13 @@ namespace FenbeLix.Tests
                 Assert.DoesNotContain(Phone.Store.Comments, c => c.spot == "4");
 
                 Phone.Named<Editor>(page, "commentaire").Text = "Belle vue sur le pont.";
-                Phone.Down("add-commentaire.ashx");
-                Phone.Click(page, "Ajouter");
-                Phone.Until(() => Phone.Alerts.Any(a => a.Page == page && a.Message.Contains("503")), "the failed post is shown");
-                Phone.Idle();
-                Assert.Same(page, Phone.Current);
-                Phone.Down("add-commentaire.ashx", false);
+                using (Phone.Down("add-commentaire.ashx"))
+                {
+                    Phone.Click(page, "Ajouter");
+                    Phone.Until(() => Phone.Alerts.Any(a => a.Page == page && a.Message.Contains("503")), "the failed post is shown");
+                    Phone.Idle();
+                    Assert.Same(page, Phone.Current);
+                }
 
                 BackToSheet(() => Phone.Click(page, "Ajouter"));
                 Assert.Equal("Le commentaire a été ajouté. Il sera visible lors de la mise à jour de la fiche.", LastAlert());
@@ -278,7 +279,6 @@ namespace FenbeLix.Tests
             }
             finally
             {
-                Phone.Down("add-commentaire.ashx", false);
                 lock (Phone.Store) spot.comments.Clear();
             }
         }

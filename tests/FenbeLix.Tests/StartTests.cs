@@ -23,17 +23,12 @@ namespace FenbeLix.Tests
         [Fact]
         public void AFailedFirstDownloadIsTriedAgainWhenTheMapNextAppears()
         {
-            Phone.Down("spots.ashx");
-            try
+            using (Phone.Down("spots.ashx"))
             {
                 Phone.Start();
                 Phone.Wait<Carte>();
                 Phone.Idle();
                 Assert.Equal(0, POI.NbSpots);
-            }
-            finally
-            {
-                Phone.Down("spots.ashx", false);
             }
             var map = Phone.Named<Xamarin.Forms.GoogleMaps.Map>(Phone.Current, "map");
             Phone.Menu("Paramètres");
