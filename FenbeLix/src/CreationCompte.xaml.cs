@@ -63,8 +63,8 @@ namespace FenbeLix
             // the optional fields are sent exactly as typed.
             request.nom         = nom.Text.Trim();
             request.prenom      = prenom.Text.Trim();
-            request.email       = email.Text.Trim().ToLower(); ;
-            request.pseudo      = pseudo.Text;;
+            request.email       = email.Text.Trim().ToLower();
+            request.pseudo      = pseudo.Text;
             request.password    = StringUtils.ToBase64(pass.Text);
             request.newletter   = bNews;
             request.drones      = drones.Text;
@@ -83,8 +83,8 @@ namespace FenbeLix
             }
 
 
-            string jSON = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-            HTTP_RESPONSE resp = await HttpUtils.PostString(Variables.URL_POST_CREATE_COMPTE, jSON);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(request);
+            HTTP_RESPONSE resp = await HttpUtils.PostString(Variables.URL_POST_CREATE_COMPTE, json);
             // On a failed call the page stays open so the user can retry with the same input.
             if(resp.result == false)
             {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Xamarin.Forms.GoogleMaps;
-using System.Collections.Generic;
 using GeoJSON.Net.Feature;
 using Newtonsoft.Json;
-using FenbeLix;
 
 namespace FenbeLix
 {
@@ -25,12 +23,10 @@ namespace FenbeLix
             foreach (Feature feature in fc.Features)
             {
                 Xamarin.Forms.GoogleMaps.Polygon polygon = new Xamarin.Forms.GoogleMaps.Polygon();
+                foreach (var t in ((GeoJSON.Net.Geometry.Polygon)feature.Geometry).Coordinates[0].Coordinates)
                 {
-                    foreach (var t in ((GeoJSON.Net.Geometry.Polygon)feature.Geometry).Coordinates[0].Coordinates)
-                    {
-                        polygon.Positions.Add(new
-                        Position(t.Latitude, t.Longitude));
-                    }
+                    polygon.Positions.Add(new
+                    Position(t.Latitude, t.Longitude));
                 }
                 polygon.FillColor = Xamarin.Forms.Color.FromRgba(127, 127, 127, 127);
                 polygon.StrokeColor = Xamarin.Forms.Color.Gray;

@@ -43,7 +43,7 @@ namespace FenbeLix
                 client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip"));
                 // A timeout surfaces as TaskCanceledException, which the catch blocks below
                 // report as an error like a failed request.
-                client.Timeout = TimeSpan.FromSeconds(60);
+                client.Timeout = TimeSpan.FromSeconds(Variables.TIMEOUT_SECONDES);
             }
         }
 
@@ -52,12 +52,12 @@ namespace FenbeLix
         /// </summary>
         public static async Task<HTTP_RESPONSE> LoadString(string url, string msg = "Chargement en cours...")
         {
-            var ret = Connectivity.NetworkAccess;
+            var access = Connectivity.NetworkAccess;
             var response = new HTTP_RESPONSE();
 
             // Anything short of full internet access, such as none or a captive portal, is refused
             // without showing the spinner.
-            if (ret != NetworkAccess.Internet)
+            if (access != NetworkAccess.Internet)
             {
                 response.message = "Vous n'avez pas accès à l'internet";
                 return response;
@@ -74,11 +74,11 @@ namespace FenbeLix
                 Init();
                 try
                 {
-                    var repCls = await client.GetAsync(url);
+                    var httpResponse = await client.GetAsync(url);
                     // Turns non-2xx codes into HttpRequestException, so they land in the catch
                     // with result still false.
-                    repCls.EnsureSuccessStatusCode();
-                    response.message = await repCls.Content.ReadAsStringAsync();
+                    httpResponse.EnsureSuccessStatusCode();
+                    response.message = await httpResponse.Content.ReadAsStringAsync();
                     response.result = true;
                 }
                 catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)
@@ -96,10 +96,10 @@ namespace FenbeLix
         /// </summary>
         public static async Task<HTTP_RESPONSE> LoadFile(string url, string msg = "Chargement en cours...")
         {
-            var ret = Connectivity.NetworkAccess;
+            var access = Connectivity.NetworkAccess;
             var response = new HTTP_RESPONSE();
 
-            if (ret != NetworkAccess.Internet)
+            if (access != NetworkAccess.Internet)
             {
                 response.message = "Vous n'avez pas accès à l'internet";
                 return response;
@@ -112,9 +112,9 @@ namespace FenbeLix
                 Init();
                 try
                 {
-                    var repCls = await client.GetAsync(url);
-                    repCls.EnsureSuccessStatusCode();
-                    response.buffer = await repCls.Content.ReadAsByteArrayAsync();
+                    var httpResponse = await client.GetAsync(url);
+                    httpResponse.EnsureSuccessStatusCode();
+                    response.buffer = await httpResponse.Content.ReadAsByteArrayAsync();
                     response.result = true;
                 }
                 catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)
@@ -131,10 +131,10 @@ namespace FenbeLix
         /// </summary>
         public static async Task<HTTP_RESPONSE> PostString(string url, String buf)
         {
-            var ret = Connectivity.NetworkAccess;
+            var access = Connectivity.NetworkAccess;
             var response = new HTTP_RESPONSE();
         
-            if (ret != NetworkAccess.Internet)
+            if (access != NetworkAccess.Internet)
             {
                 response.message = "Vous n'avez pas accès à l'internet";
                 return response;
@@ -151,9 +151,9 @@ namespace FenbeLix
                     // body into other fields.
                     var content = new StringContent("request=" + WebUtility.UrlEncode(buf), Encoding.UTF8, "application/x-www-form-urlencoded");
 
-                    var repCls = await client.PostAsync(url, content);
-                    repCls.EnsureSuccessStatusCode();
-                    response.message = await repCls.Content.ReadAsStringAsync();
+                    var httpResponse = await client.PostAsync(url, content);
+                    httpResponse.EnsureSuccessStatusCode();
+                    response.message = await httpResponse.Content.ReadAsStringAsync();
                     response.result = true;
                 }
                 catch (Exception exp) when (exp is HttpRequestException || exp is TaskCanceledException)

@@ -18,11 +18,11 @@ namespace FenbeLix
             // mid-animation zooms toward 2 again.
             if ((int)img.Scale == 1)
             {
-                await img.ScaleTo(Convert.ToDouble(2), 100, Easing.SinInOut);
+                await img.ScaleTo(2, 100, Easing.SinInOut);
             }
             else
             {
-                await img.ScaleTo(Convert.ToDouble(1), 100, Easing.SinInOut);
+                await img.ScaleTo(1, 100, Easing.SinInOut);
             }
         }
 

@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using Xamarin.Essentials;
 using Xamarin.Forms.GoogleMaps.Clustering;
 using Newtonsoft.Json;
-using FenbeLix;
 
 namespace FenbeLix
 {

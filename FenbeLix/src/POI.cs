@@ -10,7 +10,6 @@ using Xamarin.Essentials;
 using System.Collections.ObjectModel;
 using Xamarin.Forms.GoogleMaps.Clustering;
 using Newtonsoft.Json;
-using FenbeLix;
 
 /// <summary>
 /// Acces à la base des spots
@@ -181,7 +180,7 @@ namespace FenbeLix
                     case tTypeSpot.PHOTOGRAMMETRIE:
                         return "Photogrammétrie";
                     default:
-                        return $"NC";
+                        return "NC";
                 }
             }
         }
@@ -201,7 +200,7 @@ namespace FenbeLix
                     case tAccessibilité.PIED1000:
                         return "> 1 000 m.";
                     default:
-                        return $"NC";
+                        return "NC";
                 }
             }
         }
@@ -388,10 +387,10 @@ namespace FenbeLix
         {
             // On failure it returns an empty list, and the cache time is not updated, so the next
             // call retries.
-            HTTP_RESPONSE tuple = await HttpUtils.LoadString(Variables.URL_SPOTS, msg);
-            if (tuple.result)
+            HTTP_RESPONSE resp = await HttpUtils.LoadString(Variables.URL_SPOTS, msg);
+            if (resp.result)
             {
-                List<POI> pois = JsonConvert.DeserializeObject<List<POI>>(tuple.message);
+                List<POI> pois = JsonConvert.DeserializeObject<List<POI>>(resp.message);
                 Settings.CacheSpot = DateTime.Now;
                 return pois;
             }
@@ -462,14 +461,14 @@ namespace FenbeLix
             List<POI> updates = new List<POI>();
             foreach (POI p in pois)
             {
-                POI s = Select(p.reference);
-                if (s == null)
+                POI existing = Select(p.reference);
+                if (existing == null)
                 {
                     p.Insert();
                     updates.Add(p);
                     continue;
                 }
-                if (s.date_maj != p.date_maj)
+                if (existing.date_maj != p.date_maj)
                 {
                     p.Update();
                     updates.Add(p);
@@ -483,7 +482,7 @@ namespace FenbeLix
         /// </summary>
         public static ObservableCollection<POI> LastDatePOIs()
         {
-            return new ObservableCollection<POI>(Variables.db.Table<POI>().OrderByDescending(c => c.date_maj).Take(20).ToList<POI>());
+            return new ObservableCollection<POI>(Variables.db.Table<POI>().OrderByDescending(c => c.date_maj).Take(20).ToList());
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using SQLite;
 using Xamarin.Essentials;
-using FenbeLix;
 
 namespace FenbeLix
 {

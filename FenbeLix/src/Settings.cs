@@ -34,13 +34,13 @@ namespace FenbeLix
         public static int CacheImage
         {
             // The default is 30 days.
-            get => Preferences.Get(KEY_CACHE_IMAGE, (int)30);
+            get => Preferences.Get(KEY_CACHE_IMAGE, 30);
             set => Preferences.Set(KEY_CACHE_IMAGE, value);
         }
 
         public static int Utilisation
         {
-            get => Preferences.Get(KEY_UTILISATION, (int)0);
+            get => Preferences.Get(KEY_UTILISATION, 0);
             set => Preferences.Set(KEY_UTILISATION, value);
         }
 
