@@ -42,14 +42,14 @@ namespace FenbeLix
 
             // The user's id and the spot reference are sent as strings; the text is not trimmed,
             // so whitespace-only input passes.
-            ADD_COMMENTAIRE a = new ADD_COMMENTAIRE()
+            ADD_COMMENTAIRE request = new ADD_COMMENTAIRE()
             {
                 id = Settings.PseudoID.ToString(),
                 spot = poi.reference.ToString(),
                 texte = commentaire.Text
             };
 
-            string json = JsonConvert.SerializeObject(a);
+            string json = JsonConvert.SerializeObject(request);
 
             HTTP_RESPONSE post = await HttpUtils.PostString(Variables.URL_POST_ADD_COMMENTAIRE, json);
             if (!post.result)

@@ -84,10 +84,10 @@ namespace FenbeLix
 
         async void Soumettre_Clicked(object sender, System.EventArgs e)
         {
-            String s = Verif();
-            if (!String.IsNullOrEmpty(s))
+            String error = Verif();
+            if (!String.IsNullOrEmpty(error))
             {
-                await DisplayAlert("FenbeLix", s, "OK");
+                await DisplayAlert("FenbeLix", error, "OK");
                 return;
             }
             SPOT spot = new SPOT();
@@ -115,18 +115,18 @@ namespace FenbeLix
                 spot.extension = extension;
             }
 
-            String t = JsonConvert.SerializeObject(spot);
-            HTTP_RESPONSE h = await HttpUtils.PostString(Variables.URL_POST_ADD_SPOT, t);
-            if (!h.result)
+            String json = JsonConvert.SerializeObject(spot);
+            HTTP_RESPONSE response = await HttpUtils.PostString(Variables.URL_POST_ADD_SPOT, json);
+            if (!response.result)
             {
-                await DisplayAlert("Erreur lors de l'ajout", h.message, "OK");
+                await DisplayAlert("Erreur lors de l'ajout", response.message, "OK");
                 return;
             }
-            RESPONSE r = JsonConvert.DeserializeObject<RESPONSE>(h.message);
+            RESPONSE resp = JsonConvert.DeserializeObject<RESPONSE>(response.message);
 
             // A null accept button leaves only the OK button, and the modal page closes once it is
             // dismissed.
-            await DisplayAlert("FenbeLix", r.message, null, "OK");
+            await DisplayAlert("FenbeLix", resp.message, null, "OK");
             await Navigation.PopModalAsync();
 
         }

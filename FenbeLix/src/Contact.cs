@@ -35,11 +35,11 @@ namespace FenbeLix
 
         async void Envoyer_Clicked(object sender, EventArgs e)
         {
-            var isOK = Verif();
+            var error = Verif();
             // Any non-empty message blocks sending, so nothing is posted until every check passes.
-            if (!string.IsNullOrEmpty(isOK))
+            if (!string.IsNullOrEmpty(error))
             {
-                await DisplayAlert("FenbeLix", isOK, "OK"); return;
+                await DisplayAlert("FenbeLix", error, "OK"); return;
             }
             var json = JsonConvert.SerializeObject(new ADD_CONTACT() {
                 sujet = "Demande via l'application mobile version :" + VersionTracking.CurrentVersion,

@@ -52,15 +52,15 @@ namespace FenbeLix
             base.OnAppearing();
             if (poi != null)
             {
-                var f = await HttpUtils.LoadFile(this.url,"Chargement en cours...");
+                var resp = await HttpUtils.LoadFile(this.url,"Chargement en cours...");
                 // On a failed download the page stays empty with no rendering attempted.
-                if (!f.result)
+                if (!resp.result)
                 {
-                    await Dialog.ShowMessage("Erreur au chargement",f.message,"OK");
+                    await Dialog.ShowMessage("Erreur au chargement",resp.message,"OK");
                     return;
                 }
                 file_tmp = FileSystem.CacheDirectory + "/" + filename;
-                File.WriteAllBytes(file_tmp,f.buffer);
+                File.WriteAllBytes(file_tmp,resp.buffer);
             }
             else
             {

@@ -36,21 +36,21 @@ namespace FenbeLix
         /// <param name="args">args</param>
         private async void OnImagePreviewDoubleTapped(object sender, EventArgs args)
         {
-            // The sender must be an Image, or i is null and reading Scale throws. The (int) cast
+            // The sender must be an Image, or image is null and reading Scale throws. The (int) cast
             // truncates, so any scale from 1 up to just under 2 counts as unzoomed: a tap at 1.5
             // during an animation zooms to 2, and a tap at 2 returns to 1.
-            Image i = sender as Image;
+            Image image = sender as Image;
 
             //Dans le cas où l'image n'est pas zoomée
-            if ((int)i.Scale == 1)
+            if ((int)image.Scale == 1)
             {
                 //On zoom l'image
-                await i.ScaleTo(2, 100, Easing.SinInOut);
+                await image.ScaleTo(2, 100, Easing.SinInOut);
             }
             else
             {
                 //Sinon, on dé zoom l'image
-                await i.ScaleTo(1, 100, Easing.SinInOut);
+                await image.ScaleTo(1, 100, Easing.SinInOut);
             }
 
         }

@@ -32,11 +32,11 @@ namespace FenbeLix
         /// </summary>
         public static T GetValue(string description)
         {
-            foreach (var fieldInfo in typeof(T).GetEnumValues())
+            foreach (var enumValue in typeof(T).GetEnumValues())
             {
-                if (GetDisplayValue((T)fieldInfo) == description)
+                if (GetDisplayValue((T)enumValue) == description)
                 {
-                    return (T)fieldInfo;
+                    return (T)enumValue;
                 }
             }
             throw new ArgumentOutOfRangeException("Enumérateur introuvable.");

@@ -8,15 +8,15 @@ namespace FenbeLix
     public partial class Initialisation : ContentPage
     {
         MainMenuViewModel menu;
-        MenuEntry me;
+        MenuEntry entry;
         public Initialisation()
         {
             InitializeComponent();
         }
-        public Initialisation(MainMenuViewModel mn, MenuEntry e) : this()
+        public Initialisation(MainMenuViewModel mainMenu, MenuEntry entry) : this()
         {
-            menu = mn;
-            me = e;
+            menu = mainMenu;
+            this.entry = entry;
         }
         protected async override void OnAppearing()
         {
@@ -27,7 +27,7 @@ namespace FenbeLix
             await System.Threading.Tasks.Task.Delay(2000);
             // Requires the two-argument constructor; with the parameterless one, menu stays null
             // here.
-            menu.MainMenuSelectedItem = me;
+            menu.MainMenuSelectedItem = entry;
         }
         protected override void OnDisappearing()
         {

@@ -50,17 +50,17 @@ namespace FenbeLix
                 return;
             }
 
-            AUTH json = JsonConvert.DeserializeObject<AUTH>(response.message);
+            AUTH auth = JsonConvert.DeserializeObject<AUTH>(response.message);
 
-            if (0 == json.id)                                                     // identifications incorrectes
+            if (0 == auth.id)                                                     // identifications incorrectes
                 await Dialog.ShowMessage(Title, "Pseudo ou mot de passe incorrect", "OK");
             else
             {
-                await Dialog.ShowMessage(Title, string.Format("Bonjour {0},\r\nVous êtes connecté !", json.pseudo), "OK");
+                await Dialog.ShowMessage(Title, string.Format("Bonjour {0},\r\nVous êtes connecté !", auth.pseudo), "OK");
 
-                Settings.PseudoID = (int)json.id;
-                Settings.Pseudo = json.pseudo;
-                Settings.Email = json.email;
+                Settings.PseudoID = (int)auth.id;
+                Settings.Pseudo = auth.pseudo;
+                Settings.Email = auth.email;
 
                 MessagingCenter.Send<Login>(this, "menu");                       // demande de mise à jour du menu
                 await Navigation.PopModalAsync();

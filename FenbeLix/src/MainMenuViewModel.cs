@@ -108,22 +108,22 @@ namespace FenbeLix
                     else
                     {
                         var page = value.CreatePage();
-                        NavigationPage navpae = new NavigationPage(page);
+                        NavigationPage navPage = new NavigationPage(page);
 
                         // Modal entries are pushed over the current screen, and all others replace
                         // the detail page.
                         if (select_menu.IsModal == true)
                         {
-                            navigation.PushModalAsync(navpae);
+                            navigation.PushModalAsync(navPage);
                         }
                         else
                         {
-                            root(navpae);
+                            root(navPage);
                         }
 
                         if (select_menu.Name == "Carte")
                         {
-                            carte = navpae;
+                            carte = navPage;
                         }
                     }
                     // A modal entry closes back to the screen under it, which stays current.

@@ -38,14 +38,14 @@ namespace FenbeLix
             List<Materiels> materiel = new List<Materiels>();
             foreach (string file in Directory.GetFiles(GetRoot))
             {
-                Materiels zip = new Materiels();
+                Materiels item = new Materiels();
                 string libelle = File.ReadAllText(file);
-                zip.libelle = libelle;
-                zip.serial = System.IO.Path.GetFileNameWithoutExtension(file);
-                zip.path = file;
+                item.libelle = libelle;
+                item.serial = System.IO.Path.GetFileNameWithoutExtension(file);
+                item.path = file;
                 // Libelle is the display label, built only by List; Save writes libelle, not this.
-                zip.Libelle = $"{zip.libelle} n° de série {zip.serial}";
-                materiel.Add(zip);
+                item.Libelle = $"{item.libelle} n° de série {item.serial}";
+                materiel.Add(item);
             }
             return new ObservableCollection<Materiels>(materiel);
         }

@@ -46,14 +46,14 @@ namespace FenbeLix
 
             var coll = BindingContext as System.Collections.ObjectModel.ObservableCollection<POI>;
 
-            var tb = coll.Where(c =>
+            var favori = coll.Where(c =>
             {
                 // CommandParameter is bound to reference, so the boxed value must be a uint for
                 // this unboxing cast.
                 return (c.reference == (uint)mi.CommandParameter);
             }).FirstOrDefault();
 
-            string rm_url = string.Format(Variables.URL_REMOVE_FAVORI, Settings.PseudoID, tb.reference);
+            string rm_url = string.Format(Variables.URL_REMOVE_FAVORI, Settings.PseudoID, favori.reference);
             // The row is removed only once the server has removed the favourite.
             var resp = await HttpUtils.LoadString(rm_url, "Chargement en cours...");
             if (resp.result == false)
@@ -62,14 +62,14 @@ namespace FenbeLix
                 return;
             }
 
-            coll.Remove(tb);
+            coll.Remove(favori);
         }
 
         async void ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             POI p = e.SelectedItem as POI;
-            FicheSpot ss = new FicheSpot(p);
-            await Navigation.PushAsync(ss);
+            FicheSpot fiche = new FicheSpot(p);
+            await Navigation.PushAsync(fiche);
         }
     }
 }

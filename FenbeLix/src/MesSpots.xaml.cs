@@ -30,10 +30,10 @@ namespace FenbeLix
         private async void ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             POI p = e.SelectedItem as POI;
-            string s = await DisplayActionSheet("Votre choix ?", "Annuler", null, "Voir le spot",  "Modifier le spot");            
-            if (s != null)
+            string choix = await DisplayActionSheet("Votre choix ?", "Annuler", null, "Voir le spot",  "Modifier le spot");            
+            if (choix != null)
             {
-                switch (s)
+                switch (choix)
                 {
                     case "Voir le spot":
                         await Navigation.PushAsync(new FicheSpot(p));

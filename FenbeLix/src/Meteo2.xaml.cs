@@ -55,9 +55,9 @@ namespace FenbeLix
             {
                 try
                 {
-                    ForecastInfo favs = JsonConvert.DeserializeObject<ForecastInfo>(r.Response);
+                    ForecastInfo forecast = JsonConvert.DeserializeObject<ForecastInfo>(r.Response);
                     List<List> prevs = new List<List>();
-                    foreach (List l in favs.list)
+                    foreach (List l in forecast.list)
                     {
                         DateTime dt;
                         dt = DateTime.Parse(l.dt_txt);

@@ -44,17 +44,17 @@ namespace FenbeLix
 
             string url = string.Format(Variables.URL_SPOT, poi.reference);
 
-            HTTP_RESPONSE r = await HttpUtils.LoadString(url, "Chargement en cours...");
+            HTTP_RESPONSE response = await HttpUtils.LoadString(url, "Chargement en cours...");
 
-            if (!r.result)
+            if (!response.result)
             {
-                await Dialog.ShowMessage("Erreur Modification spot", r.message, "OK");
+                await Dialog.ShowMessage("Erreur Modification spot", response.message, "OK");
                 return;
             }
 
             // Parsing the service reply and copying its notes onto poi must happen before the
             // fields are filled, because the description is taken from poi.notes.
-            UPDATE_SPOT us = JsonConvert.DeserializeObject<UPDATE_SPOT>(r.message);
+            UPDATE_SPOT us = JsonConvert.DeserializeObject<UPDATE_SPOT>(response.message);
 
             KP.Insert(us.kps);
             poi.notes = us.notes;
@@ -128,39 +128,39 @@ namespace FenbeLix
 
         private async void Soumettre_Clicked(object sender, EventArgs e)
         {
-            string r = Verif();
+            string error = Verif();
 
-            if (!string.IsNullOrEmpty(r))
+            if (!string.IsNullOrEmpty(error))
             {
-                await DisplayAlert("FenbeLix", r, "OK");
+                await DisplayAlert("FenbeLix", error, "OK");
                 return;
             }
 
-            SPOT s = new SPOT();
+            SPOT spot = new SPOT();
 
-            s.id = Settings.PseudoID.ToString();
-            s.reference = poi.reference.ToString();
-            s.type = type.SelectedItem.ToString();
-            s.acces = acces.SelectedItem.ToString();
+            spot.id = Settings.PseudoID.ToString();
+            spot.reference = poi.reference.ToString();
+            spot.type = type.SelectedItem.ToString();
+            spot.acces = acces.SelectedItem.ToString();
             // The picker holds display labels; the country is sent back as the enum value, unlike
             // type and access, which are sent as their labels.
-            s.pays = EnumHelper<tPays>.GetValue(pays.SelectedItem.ToString()).ToString();
-            s.lieu = lieu.Text.Trim();
-            s.description = description.Text.Trim();
+            spot.pays = EnumHelper<tPays>.GetValue(pays.SelectedItem.ToString()).ToString();
+            spot.lieu = lieu.Text.Trim();
+            spot.description = description.Text.Trim();
             if (StringUtils.IsNotEmpty(video.Text))
             {
-                s.video = video.Text.Trim();
+                spot.video = video.Text.Trim();
             }
             // The image and extension are sent only when a new photo was picked; otherwise the
             // spot keeps its current photo.
             if (buffer != null)
             {
-                s.image = Convert.ToBase64String(buffer);
-                s.extension = extension;
+                spot.image = Convert.ToBase64String(buffer);
+                spot.extension = extension;
             }
 
 
-            string contenu = JsonConvert.SerializeObject(s);
+            string contenu = JsonConvert.SerializeObject(spot);
 
             string url = Variables.URL_POST_UPDATE_SPOT;
 

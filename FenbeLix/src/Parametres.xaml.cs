@@ -46,11 +46,11 @@ namespace FenbeLix
         // mise a jour libelles page parametres
         void MajLibelles()
         {
-            int cache = Settings.CacheImage;
-            int delais = Settings.DelaisCacheSpot;
+            int cacheImage = Settings.CacheImage;
+            int delaisCacheSpot = Settings.DelaisCacheSpot;
             double autour = Settings.Autour;
-            ldelais.Text = $"Délais : {cache} j.";
-            lcache.Text = $"Cache : {delais} j.";
+            ldelais.Text = $"Délais : {cacheImage} j.";
+            lcache.Text = $"Cache : {delaisCacheSpot} j.";
             this.autour.Text = $"Spots autour : {autour} km.";
         }
 

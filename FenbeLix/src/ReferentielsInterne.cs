@@ -252,11 +252,11 @@ namespace FenbeLix
         /// Reverse of CodePays. The lookup is case-insensitive through ToLower, and a null input
         /// throws NullReferenceException. Unknown codes give "France".
         /// </summary>
-        public static string CodeLibelle(string pays)
+        public static string CodeLibelle(string code)
         {
             // ToLower uses the current culture. The codes are ASCII, but some cultures (for
             // example Turkish) change the casing of 'I'.
-            switch (pays.ToLower())
+            switch (code.ToLower())
             {
                 case "dz": return "Algérie";
                 case "en": return "Royaume-Uni";

@@ -15,9 +15,9 @@ namespace FenbeLix
             InitializeComponent();
         }
 
-        public VideoPreview(string u) : this()
+        public VideoPreview(string url) : this()
         {
-            this.url = u;
+            this.url = url;
 
             HtmlWebViewSource webViewSource = new HtmlWebViewSource();
             // HtmlEncode escapes the quote characters, so a URL containing ' cannot end the
